@@ -1,0 +1,54 @@
+using UnityEngine;
+
+/// <summary>
+/// Shows the damage overlay for initTime seconds, and also toggles the cloak overlay on the same
+/// UITexture.
+/// </summary>
+public class DemageShow : MonoBehaviour {
+    public Texture demageTextrue;
+    public Texture hideTextrue;
+    public float initTime = 0.5f;
+    private UITexture texutre;
+    private float delayTime;
+    private bool showDemageTick;
+	// Use this for initialization
+	void Start () {
+        texutre = transform.GetComponent<UITexture>();
+        delayTime = initTime;
+	}
+	
+	// Update is called once per frame
+	void Update () {
+        if (showDemageTick)
+        {
+            delayTime -= Time.deltaTime;
+            if (delayTime <= 0)
+            {
+                showDemageTick = false;
+                texutre.enabled = false;
+            }
+        }	
+	}
+
+    public void ShowDemage()
+    {
+        // Each hit restarts the countdown, so rapid hits keep the overlay up rather than stacking
+        // timers.
+        showDemageTick = false;
+        delayTime = initTime;
+        texutre.enabled = true;
+        texutre.mainTexture = demageTextrue;
+        showDemageTick = true;
+    }
+
+    public void ShowHide()
+    {
+        // This flips visibility, so the result depends on how many times it has been called.
+        texutre.enabled = !texutre.enabled;
+        texutre.mainTexture = hideTextrue;
+    }
+
+    public void InitHideTexture() {
+        texutre.enabled = false;
+    }
+}
