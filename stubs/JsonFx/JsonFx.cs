@@ -1,0 +1,2 @@
+// Stand-in for JsonFx: APP.cs imports JsonFx.Json and calls nothing of it, and no registry serves JsonFx.
+namespace JsonFx.Json { }
