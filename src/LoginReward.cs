@@ -26,6 +26,7 @@ public class LoginReward : MonoBehaviour {
     bool enableCheck;
     void Start() {
         Instance = this;
+        CheckLogin();
 	}
 	
     public void HideBtn(){        

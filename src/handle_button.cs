@@ -257,6 +257,7 @@ public class handle_button : MonoBehaviour
 				if (gameObject.name=="retry")      //如果按下重玩的按钮
 				{
 					demo.GetComponent<FPSDemoMain>().current_sence=game_sence.load;
+					GameData.NextScene = game_sence.load;
 					// currentGameId must be copied before the load starts, so the reloaded level
 					// matches the one being retried.
 					transform.root.GetComponent<UpdateNUI>().currentGameId=GameData.CurrentGameId;//将当前关卡ID传给UpdateNUI
