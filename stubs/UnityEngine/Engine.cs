@@ -34,6 +34,7 @@ namespace UnityEngine
 		/// <summary>Clears the world and the engine's clocks and input; the game's static fields go back to their first values.</summary>
 		public static void Reset(params Assembly[] gameAssemblies)
 		{
+			foreach (GameObject g in objects) { g.destroyed = true; foreach (Component c in g.components) c.destroyed = true; }
 			objects.Clear(); behaviours.Clear(); invokes.Clear(); routines.Clear(); destroyQueue.Clear();
 			nextFrame.Clear(); pendingStart.Clear(); sceneNames.Clear(); sceneBuilders.Clear(); loads.Clear();
 			OpenedUrls.Clear(); Resources.registered.Clear(); Physics.touching.Clear();
@@ -67,7 +68,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>Loads a registered scene now (as the player does at start-up).</summary>
-		public static void LoadScene(string name) { DoLoad(name); }
+		public static void LoadScene(string name) { DoLoad(name, false); }
 
 		public static void Frame()
 		{
@@ -88,7 +89,7 @@ namespace UnityEngine
 			if (loads.Count > 0)
 			{
 				AsyncOperation op = loads.Dequeue();
-				DoLoad(op.sceneName);
+				DoLoad(op.sceneName, true);
 				op.isDone = true;
 				op.progress = 1f;
 			}
@@ -352,7 +353,7 @@ namespace UnityEngine
 			return op;
 		}
 
-		static void DoLoad(string name)
+		static void DoLoad(string name, bool notify)
 		{
 			Action build;
 			if (!sceneBuilders.TryGetValue(name, out build)) { Debug.LogError("Level '" + name + "' is not in the build"); return; }
@@ -361,7 +362,7 @@ namespace UnityEngine
 			Application.loadedLevel = sceneNames.IndexOf(name);
 			Application.loadedLevelName = name;
 			Build(build);
-			Broadcast("OnLevelWasLoaded", Application.loadedLevel);
+			if (notify) Broadcast("OnLevelWasLoaded", Application.loadedLevel);
 		}
 
 		// ---- Instantiate ----

@@ -134,10 +134,9 @@ namespace UnityEngine
 			if (!any && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
 
-		public static GameObject FindGameObjectWithTag(string tag) { foreach (GameObject g in Engine.ActiveObjects()) if (g.tag == tag) return g; return null; }
-		public static GameObject[] FindGameObjectsWithTag(string tag) { return Engine.ActiveObjects().FindAll(g => g.tag == tag).ToArray(); }
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-		public static GameObject Find(string name) { foreach (GameObject g in Engine.ActiveObjects()) if (g.name == name) return g; return null; }
+		public static GameObject FindGameObjectWithTag(string tag) { foreach (GameObject g in Engine.objects) if (g.tag == tag && g.activeInHierarchy) return g; return null; }
+		public static GameObject[] FindGameObjectsWithTag(string tag) { return Engine.objects.FindAll(g => g.tag == tag && g.activeInHierarchy).ToArray(); }
+		public static GameObject Find(string name) { foreach (GameObject g in Engine.objects) if (g.name == name && g.activeInHierarchy) return g; return null; }
 
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
