@@ -194,7 +194,7 @@ public static class Scenes
 
 		string[] guns = { "Light Gun", "Assault Rifle", "EMP Rifle", "Laser Rifle", "Storm Pulse Rifle", "3-Barrel Shotgun" };
 		int[] coins = { 0, 3000, 0, 0, 0, 0 }, diamonds = { 0, 0, 50, 70, 120, 170 }, attack = { 2, 3, 4, 5, 6, 8 }, bullets = { 30, 40, 30, 30, 40, 20 };
-		items = new GameObject[17];
+		items = new GameObject[18];
 		for (int i = 0; i < 6; i++)
 		{
 			shop_item gun = Item(root, 1001 + i, guns[i], coins[i], diamonds[i], 1, attack[i], bullets[i]);
@@ -215,6 +215,7 @@ public static class Scenes
 		for (int i = 0; i < 6; i++) items[i].GetComponent<shop_item>().skill_item = items[skills[i]];
 		int[] bundleCost = { 35, 90, 120, 180, 280 };
 		for (int i = 0; i < 5; i++) items[12 + i] = Item(root, 2001 + i, "Bundle " + (i + 1), 0, bundleCost[i], 99).gameObject;
+		items[17] = Item(root, 2006, "Bundle 6", 0, 200, 99).gameObject;
 		save.have_shop_item = items;
 		save.have_item_list = new int[items.Length];
 		save.have_level_list = new int[5];
@@ -282,12 +283,12 @@ public static class Scenes
 		shop.coin_label = Label(shopGo, "coins").gameObject;
 
 		GameObject lists = Obj("lists", shopGo, false);
-		GameObject[] packs = new GameObject[12];
-		int[] packIds = { 1013, 1107, 1307, 1308, 1508, 1109, 1509, 1112, 1512, 1510, 1511, 2006 };
-		int[] packCost = { 10, 20, 8, 25, 40, 30, 18, 30, 18, 20, 40, 200 };
+		GameObject[] packs = new GameObject[11];
+		int[] packIds = { 1013, 1107, 1307, 1308, 1508, 1109, 1509, 1112, 1512, 1510, 1511 };
+		int[] packCost = { 10, 20, 8, 25, 40, 30, 18, 30, 18, 20, 40 };
 		for (int i = 0; i < packIds.Length; i++) packs[i] = Item(lists, packIds[i], "Pack " + packIds[i], 0, packCost[i], 99).gameObject;
 		GameObject[][] tabs = {
-			new[] { items[0], items[1], items[2], items[3], items[4], items[5], items[12], items[13], items[14], items[15], items[16], packs[11] },
+			new[] { items[0], items[1], items[2], items[3], items[4], items[5], items[12], items[13], items[14], items[15], items[16], items[17] },
 			new[] { packs[0], items[6], packs[1], packs[2], items[7], packs[3], packs[4], items[8], packs[5], packs[6] },
 			new[] { items[11], packs[7], packs[8], items[9], packs[9], items[10], packs[10] } };
 		shop.Chick_list = new GameObject[3];

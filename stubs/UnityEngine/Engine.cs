@@ -38,7 +38,7 @@ namespace UnityEngine
 			objects.Clear(); behaviours.Clear(); invokes.Clear(); routines.Clear(); destroyQueue.Clear();
 			nextFrame.Clear(); pendingStart.Clear(); sceneNames.Clear(); sceneBuilders.Clear(); loads.Clear();
 			OpenedUrls.Clear(); Resources.registered.Clear(); Physics.touching.Clear();
-			building = 0; HasQuit = false;
+			building = 0; HasQuit = false; Phone.GunPlugged = false;
 			Time.Reset(); Input.Reset(); Application.Reset(); AudioListener.volume = 1f; Screen.Reset();
 			PlayerPrefs.Load();
 			if (staticSnapshot == null)
