@@ -562,6 +562,10 @@ public static class Scenes
 		player.AddComponent<vp_FPController>();
 		player.AddComponent<vp_FPInput>();
 		player.AddComponent<vp_FPWeaponHandler>();
+		// the pointer comes before the camera, so the gun's own bullet takes the fire flag first
+		pointerCtrl pointer = At(Obj("pointer", player), 0, 1.2f, 0.5f).AddComponent<pointerCtrl>();
+		pointer.bullet_mesh = prefabs.transform.Find("bullet1").gameObject;
+		pointer.shoulei_mesh = prefabs.transform.Find("grenade").gameObject;
 		GameObject cam = At(Obj("FPSCamera", player), 0, 1.75f, 0.1f);
 		cam.tag = "MainCamera";
 		cam.AddComponent<Camera>();
@@ -571,9 +575,6 @@ public static class Scenes
 		GameObject hold = Obj("Weapon_hold", cam);
 		hold.AddComponent<vp_FPWeapon>();
 		hold.AddComponent<vp_FPWeaponShooter>().ProjectilePrefab = prefabs.transform.Find("hitscan").gameObject;
-		pointerCtrl pointer = At(Obj("pointer", player), 0, 1.2f, 0.5f).AddComponent<pointerCtrl>();
-		pointer.bullet_mesh = prefabs.transform.Find("bullet1").gameObject;
-		pointer.shoulei_mesh = prefabs.transform.Find("grenade").gameObject;
 		pc.FPS_camera = cam;
 		pc.Weapon_hold = hold;
 		pc.UI = nui.gameObject;
@@ -711,6 +712,7 @@ public static class Scenes
 	static void BuildTrigger(string name, float z, params GameObject[] targets)
 	{
 		GameObject g = At(Obj(name, null), 0, 0, z);
+		g.layer = 2;
 		Box<Transform>(g, new Vector3(20, 6, 1), new Vector3(0, 1, 0), true);
 		g.AddComponent<DoorManager>().active_list = targets;
 	}

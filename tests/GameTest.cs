@@ -51,15 +51,15 @@ public abstract class GameTest : IDisposable
 	}
 
 	/// <summary>Through mission select and the loading screen into a level.</summary>
-	protected void ToLevel(int id, bool gun = false, Action saved = null)
+	protected void ToLevel(int id, bool gun = false, bool tutorialDone = true)
 	{
 		ToMenu(() => {
-			PlayerPrefs.SetInt(GameData.TuorialBtnComplete, 1);
-			PlayerPrefs.SetInt(GameData.TuorialGunComplete, 1);
-			if (saved != null) saved();
+			if (tutorialDone) PlayerPrefs.SetInt(GameData.TuorialBtnComplete, 1);
+			if (tutorialDone) PlayerPrefs.SetInt(GameData.TuorialGunComplete, 1);
 		});
 		if (gun) Do("sdk 88");
 		for (int i = 0; i < id; i++) Save.have_level_list[i] = 1;
+		UnityEngine.Random.InitState(id);
 		Do("click " + UI + "main/single", "click " + UI + "single/level" + id + "/map", "click " + UI + "single/start", "wait 20");
 		Assert.Equal("level" + id, Application.loadedLevelName);
 	}
@@ -75,6 +75,35 @@ public abstract class GameTest : IDisposable
 	protected int Have(int item) { return Save.have_shop_item[item].GetComponent<shop_item>().now_have; }
 	protected void SetHave(int item, int count) { Save.have_shop_item[item].GetComponent<shop_item>().now_have = count; }
 	protected bool Active(string path) { return Go(path).activeInHierarchy; }
+
+	/// <summary>Plays the level's route to the win, shooting every enemy and the lock on the way.</summary>
+	protected void WinLevel()
+	{
+		Assert.True(WaitFor(() => Player.current_state == player_state.fire, 10));
+		Assert.True(FightUntil(() => Player.palyer_route == 2, 40));
+		Do("mouse 0");
+		Assert.True(WaitFor(() => Player.palyer_route == 3, 20));
+		Assert.True(FightUntil(() => Player.current_state == player_state.win, 80));
+	}
+
+	protected void ReachAmbush()
+	{
+		Assert.True(WaitFor(() => Player.current_state == player_state.fire, 10));
+	}
+
+	/// <summary>Stands at the ambush without shooting until the enemies kill the player.</summary>
+	protected void DieAtAmbush()
+	{
+		ReachAmbush();
+		Assert.True(WaitFor(() => Time.timeScale == 0f, 60));
+		Do("wait 3.2");
+		Assert.Equal(fight_sence.dead, Demo.current_fight_sence);
+	}
+
+	protected static string PathOf(GameObject g)
+	{
+		return g.transform.parent == null ? g.name : PathOf(g.transform.parent.gameObject) + "/" + g.name;
+	}
 
 	/// <summary>Runs game time until the condition holds, a quarter second at a time.</summary>
 	protected bool WaitFor(Func<bool> condition, float seconds)
@@ -97,7 +126,7 @@ public abstract class GameTest : IDisposable
 			GameObject target = GameObject.FindGameObjectWithTag("Enemy");
 			SuoTouManager lockBox = UnityEngine.Object.FindObjectOfType<SuoTouManager>();
 			if (target == null && lockBox != null && lockBox.canBeAttack) target = lockBox.gameObject;
-			if (target != null) Do("aim " + target.name);
+			if (target != null) Do("aim " + PathOf(target));
 			return false;
 		}, seconds);
 		Do("release " + Fight + "changeFight");

@@ -415,6 +415,19 @@ namespace UnityEngine
 
 		static readonly Assembly engineAssembly = typeof(Engine).Assembly;
 
+		/// <summary>As Unity's serializer leaves a script: no serialized array, list or string is null.</summary>
+		internal static void Deserialize(Component c)
+		{
+			for (Type t = c.GetType(); t != null && t.Assembly != engineAssembly; t = t.BaseType)
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					if ((!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) || f.IsInitOnly || f.GetValue(c) != null) continue;
+					if (f.FieldType == typeof(string)) f.SetValue(c, string.Empty);
+					else if (f.FieldType.IsArray) f.SetValue(c, Array.CreateInstance(f.FieldType.GetElementType(), 0));
+					else if (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(f.FieldType));
+				}
+		}
+
 		static void CopyFields(Component from, Component to, Dictionary<Object, Object> map)
 		{
 			for (Type t = from.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component) && t != null; t = t.BaseType)

@@ -89,6 +89,7 @@ namespace UnityEngine
 		public Component AddComponent(Type type)
 		{
 			Component c = (Component)Activator.CreateInstance(type, true);
+			Engine.Deserialize(c);
 			Attach(c);
 			Engine.Refresh(this);
 			return c;
