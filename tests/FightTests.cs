@@ -22,6 +22,10 @@ public class FightTests : GameTest
 		Assert.Equal("The BOSS is going to appear!!!", Text("FinishTips/tip"));
 		Assert.True(FightUntil(() => Go("T3/finishEffect/fx").activeSelf, 60));
 		Assert.Equal("Mission complete!", Text("FinishTips/tip"));
+		Target end = Go("T3").GetComponent<Target>();
+		Assert.Null(end.spawnBoss);
+		Assert.Equal(0, end.specialCount);
+		Assert.False(Go("T3/suotou").activeSelf);
 		Assert.True(WaitFor(() => Player.current_state == player_state.win, 20));
 		Assert.Equal(1, Save.have_level_list[1]);
 	}

@@ -97,7 +97,7 @@ namespace anysdk
 		static AnySDKAds instance;
 		static MonoBehaviour listener;
 		static string method;
-		public int shown;
+		public static int shown;
 		public static AnySDKAds getInstance() { return instance ?? (instance = new AnySDKAds()); }
 		public void setListener(MonoBehaviour target, string functionName) { listener = target; method = functionName; }
 		public bool isAdTypeSupported(AdsType type) { return type == AdsType.AD_TYPE_INTERSTITIAL; }
