@@ -704,8 +704,9 @@ public static class Scenes
 		hostageGo.AddComponent<NavMeshAgent>();
 		hostageGo.AddComponent<Animator>();
 		hostage h = hostageGo.AddComponent<hostage>();
-		h.target = At(Obj("safePoint", null), 3, 0, 120).transform;
+		h.target = At(Obj("safePoint", null), 8, 0, 96).transform;
 		h.destroy_distance = 2;
+		h.run_speed = 6;
 		suo.active_list = new GameObject[] { hostageGo };
 	}
 
