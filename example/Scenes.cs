@@ -104,6 +104,8 @@ public static class Scenes
 		story.tag = "storySound";
 		nui.playStorySound = story.AddComponent<AudioSource>();
 		nui.storySounds = Clips("story", 31);
+		// the loading narrations (25 + level) last as long as the loading screen
+		for (int i = 25; i < 31; i++) nui.storySounds[i].length = 20f;
 		nui.fight_back = nui.storySounds[23];
 		nui.choice_back = nui.storySounds[24];
 		nui.load_list = Texs("mission", 6);
@@ -639,36 +641,22 @@ public static class Scenes
 
 		// the route: start, an ambush, a tower pass and the end point with its boss and lock
 		Target start = Point("T0", 0, Target.target_kind.start, 0);
-		Target ambush = Point("T1", 1, Target.target_kind.route, 30);
-		ambush.spawnEnemy = new GameObject[] { enemy };
-		ambush.spawnEnemyRate = new int[] { 10 };
-		ambush.allEnemy = 3;
-		ambush.maxEnemy = 2;
-		ambush.SpawnInterval = 1;
+		Target ambush = Spawner(Point("T1", 1, Target.target_kind.route, 30), enemy, 3);
 		ambush.pick_object = pickup;
 		ambush.storyId = 1;
 		ambush.story_str = "The road ahead is guarded by a tower.";
 		if (id == 1) ambush.tip_str = "Enemies ahead! Shoot them down.";
-		Child(ambush, "spawnA", "Spawn", -4, 0, 14);
-		Child(ambush, "spawnB", "Spawn", 4, 0, 14);
 		Child(ambush, "pickA", "pick", -3, 0, 4);
 		Child(ambush, "pickB", "pick", 3, 0, 4);
 		Target pass = Point("T2", 2, Target.target_kind.point, 50);
 		pass.tower_object = tower;
 		Child(pass, "towerSpot", "pick", 3, 0, 3);
-		Target end = Point("T3", 3, Target.target_kind.route, 80);
+		Target end = Spawner(Point("T3", 3, Target.target_kind.route, 80), enemy, 2);
 		end.showBossTip = true;
-		end.spawnEnemy = new GameObject[] { enemy };
-		end.spawnEnemyRate = new int[] { 10 };
-		end.allEnemy = 2;
-		end.maxEnemy = 2;
-		end.SpawnInterval = 1;
 		end.spawnBoss = boss;
 		end.specialEnemy = flyer.transform;
 		end.specialCount = 1;
 		end.isGameEndPoint = true;
-		Child(end, "spawnA", "Spawn", -4, 0, 14);
-		Child(end, "spawnB", "Spawn", 4, 0, 14);
 		Child(end, "bossPoint", "Finish", 0, 0, 16);
 		GameObject lockGo = Child(end, "suotou", "Suotou", 0, 1, 8);
 		Box<Transform>(lockGo, Vector3.one, Vector3.zero);
@@ -708,6 +696,19 @@ public static class Scenes
 		h.destroy_distance = 2;
 		h.run_speed = 6;
 		suo.active_list = new GameObject[] { hostageGo };
+	}
+
+	/// <summary>A route point that spawns the enemy from two points ahead, two alive at a time.</summary>
+	static Target Spawner(Target t, GameObject enemy, int all)
+	{
+		t.spawnEnemy = new GameObject[] { enemy };
+		t.spawnEnemyRate = new int[] { 10 };
+		t.allEnemy = all;
+		t.maxEnemy = 2;
+		t.SpawnInterval = 1;
+		Child(t, "spawnA", "Spawn", -4, 0, 14);
+		Child(t, "spawnB", "Spawn", 4, 0, 14);
+		return t;
 	}
 
 	static void BuildTrigger(string name, float z, params GameObject[] targets)

@@ -9,6 +9,7 @@ public class FightTests : GameTest
 	public void J9_TheRouteArmsEachPointAndTheLastPointWins()
 	{
 		ToLevel(1);
+		Assert.Equal("story23", Get<AudioSource>("UI/storySound").clip.name);
 		ReachAmbush();
 		Assert.Equal(Vector3.zero, Go("T0").transform.position);
 		Assert.NotNull(GameObject.Find("pickup(Clone)"));
@@ -173,7 +174,11 @@ public class FightTests : GameTest
 		ReachAmbush();
 		pick item = GameObject.Find("pickup(Clone)").GetComponent<pick>();
 		pick_kind kind = item.current_kind;
-		int kits = Have(7), armor = Have(8), hide = Have(11), grenades = Have(6);
+		int hide = Have(11), grenades = Have(6);
+		Assert.NotEqual("", item.GetTipLabel().text);
+		Quaternion turned = item.transform.rotation;
+		Do("wait 0.2");
+		Assert.NotEqual(turned, item.transform.rotation);
 		Do("aim pickup(Clone)", "key T", "wait 0.2");
 		Assert.False(item.gameObject.activeSelf);
 		if (kind == pick_kind.blood) Assert.Equal("1/3", Nui.relifeCount.text);
