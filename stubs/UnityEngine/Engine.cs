@@ -55,7 +55,6 @@ namespace UnityEngine
 		}
 
 		public static void RegisterScene(string name, Action build) { sceneNames.Add(name); sceneBuilders[name] = build; }
-		public static int SceneIndex(string name) { return sceneNames.IndexOf(name); }
 		internal static string SceneName(int index) { return index >= 0 && index < sceneNames.Count ? sceneNames[index] : null; }
 
 		/// <summary>Builds objects the way a scene file would: Awake and OnEnable run once all of them exist.</summary>
@@ -115,20 +114,6 @@ namespace UnityEngine
 			foreach (GameObject g in objects.ToArray())
 				if (g.transform.parent == null && g.name == rootName) return Deliver(g, method, value);
 			return false;
-		}
-
-		/// <summary>A GameObject by "root/child/..." path, active or not.</summary>
-		public static GameObject FindPath(string path)
-		{
-			string[] parts = path.Split(new[] { '/' }, 2);
-			foreach (GameObject g in objects)
-				if (g.transform.parent == null && g.name == parts[0])
-				{
-					if (parts.Length == 1) return g;
-					Transform t = g.transform.Find(parts[1]);
-					if (t != null) return t.gameObject;
-				}
-			return null;
 		}
 
 		public static List<GameObject> Roots() { return objects.FindAll(g => g.transform.parent == null); }

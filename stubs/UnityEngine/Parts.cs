@@ -5,8 +5,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
-
 	public struct RaycastHit
 	{
 		public Vector3 point, normal;
@@ -57,15 +55,8 @@ namespace UnityEngine
 		public Vector3 velocity, angularVelocity;
 		public bool isKinematic, useGravity = true;
 		public float mass = 1f;
-		public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
-		public void AddForce(Vector3 force, ForceMode mode)
-		{
-			if (mode == ForceMode.Force) velocity += force * Time.fixedDeltaTime / mass;
-			else if (mode == ForceMode.Impulse) velocity += force / mass;
-			else if (mode == ForceMode.Acceleration) velocity += force * Time.fixedDeltaTime;
-			else velocity += force;
-		}
-		public void AddForceAtPosition(Vector3 force, Vector3 position) { AddForce(force, ForceMode.Force); }
+		/// <summary>A force over one physics step: the body gains force / mass times the step.</summary>
+		public void AddForceAtPosition(Vector3 force, Vector3 position) { velocity += force * Time.fixedDeltaTime / mass; }
 	}
 
 	public class NavMeshAgent : Behaviour
@@ -76,8 +67,6 @@ namespace UnityEngine
 		bool stopped;
 		public bool SetDestination(Vector3 target) { destination = target; hasPath = true; stopped = false; return true; }
 		public void Stop() { stopped = true; }
-		public void Resume() { stopped = false; }
-		public float remainingDistance { get { return hasPath ? Vector3.Distance(transform.position, destination) : 0f; } }
 		internal void Step(float dt)
 		{
 			if (!enabled || !hasPath || stopped || !gameObject.activeInHierarchy) return;
@@ -239,21 +228,18 @@ namespace UnityEngine
 		public void Stop() { isPlaying = false; }
 	}
 
-	public class Shader : Object { }
 	public class Material : Object
 	{
 		public Texture mainTexture;
 		public Color color = Color.white;
 		readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
 		public void SetColor(string property, Color c) { colors[property] = c; }
-		public Color GetColor(string property) { Color c; return colors.TryGetValue(property, out c) ? c : color; }
 	}
 
 	public class Renderer : Component
 	{
 		public bool enabled = true, castShadows = true, receiveShadows = true;
 		public Material material = new Material();
-		public Material sharedMaterial { get { return material; } set { material = value; } }
 	}
 	public class MeshRenderer : Renderer { }
 	public class LineRenderer : Renderer

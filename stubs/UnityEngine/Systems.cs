@@ -22,20 +22,17 @@ namespace UnityEngine
 
 	public static class Time
 	{
-		public static float time, deltaTime, unscaledDeltaTime, realtimeSinceStartup, timeSinceLevelLoad;
+		public static float time, deltaTime, unscaledDeltaTime, realtimeSinceStartup;
 		public static float timeScale = 1f;
-		public static int frameCount;
 		public static float fixedDeltaTime { get { return 0.02f; } }
-		internal static void Reset() { time = deltaTime = unscaledDeltaTime = realtimeSinceStartup = timeSinceLevelLoad = 0f; timeScale = 1f; frameCount = 0; }
+		internal static void Reset() { time = deltaTime = unscaledDeltaTime = realtimeSinceStartup = 0f; timeScale = 1f; }
 		internal static void BeginFrame()
 		{
 			int fps = Application.targetFrameRate > 0 ? Application.targetFrameRate : 60;
 			unscaledDeltaTime = 1f / fps;
 			deltaTime = unscaledDeltaTime * timeScale;
 			time += deltaTime;
-			timeSinceLevelLoad += deltaTime;
 			realtimeSinceStartup += unscaledDeltaTime;
-			frameCount++;
 		}
 	}
 
@@ -44,8 +41,6 @@ namespace UnityEngine
 		public bool enabled;
 		public Quaternion attitude = Quaternion.identity;
 	}
-
-	public struct Touch { public Vector2 position; }
 
 	public static class Input
 	{
@@ -77,13 +72,10 @@ namespace UnityEngine
 		}
 		public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
 		public static bool GetKeyDown(string name) { return keysDown.Contains(Parse(name)); }
-		public static bool GetKey(KeyCode key) { return keysDown.Contains(key); }
-		public static bool GetKeyUp(KeyCode key) { return keysDown.Contains(key); }
 		public static bool GetMouseButton(int button) { return mouseDown.Contains(button); }
 		public static bool GetMouseButtonDown(int button) { return mouseDown.Contains(button); }
 		public static bool GetMouseButtonUp(int button) { return mouseDown.Contains(button); }
 		public static int touchCount { get { return touching ? 1 : 0; } }
-		public static Touch GetTouch(int index) { return new Touch { position = mousePosition }; }
 	}
 
 	public static class Screen
