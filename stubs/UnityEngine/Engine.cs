@@ -76,14 +76,14 @@ namespace UnityEngine
 			Input.BeginFrame();
 			RunStarts();
 			Physics.Step();
-			foreach (MonoBehaviour b in behaviours.ToArray()) if (b.live && b.started && !b.destroyed) Call(b, "Update", null, false);
+			foreach (MonoBehaviour b in behaviours.ToArray()) if (b.live && b.started && !b.destroyed) Call(b, "Update", null);
+			// what Update spawned starts this frame, before its first Update
 			RunStarts();
 			RunInvokes();
 			RunRoutines();
-			foreach (MonoBehaviour b in behaviours.ToArray()) if (b.live && b.started && !b.destroyed) Call(b, "LateUpdate", null, false);
+			foreach (MonoBehaviour b in behaviours.ToArray()) if (b.live && b.started && !b.destroyed) Call(b, "LateUpdate", null);
 			GUI.BeginFrame();
-			foreach (MonoBehaviour b in behaviours.ToArray()) if (b.live && b.started && !b.destroyed) Call(b, "OnGUI", null, false);
-			Input.EndFrame();
+			foreach (MonoBehaviour b in behaviours.ToArray()) if (b.live && b.started && !b.destroyed) Call(b, "OnGUI", null);
 			RunDestroys();
 			if (loads.Count > 0)
 			{
@@ -154,18 +154,18 @@ namespace UnityEngine
 			{
 				MonoBehaviour b = c as MonoBehaviour;
 				if (b == null || b.destroyed) continue;
-				if (active && !b.awoken) { b.awoken = true; Call(b, "Awake", null, false); }
+				if (active && !b.awoken) { b.awoken = true; Call(b, "Awake", null); }
 				bool shouldLive = active && b.enabled && !b.destroyed;
 				if (shouldLive && !b.live)
 				{
 					b.live = true;
-					Call(b, "OnEnable", null, false);
+					Call(b, "OnEnable", null);
 					if (!b.started && !pendingStart.Contains(b)) pendingStart.Add(b);
 				}
 				else if (!shouldLive && b.live)
 				{
 					b.live = false;
-					Call(b, "OnDisable", null, false);
+					Call(b, "OnDisable", null);
 				}
 			}
 			if (!active) routines.RemoveAll(r => r.owner.go == g);
@@ -179,7 +179,7 @@ namespace UnityEngine
 					if (b.live && !b.started && !b.destroyed)
 					{
 						b.started = true;
-						object r = Call(b, "Start", null, false);
+						object r = Call(b, "Start", null);
 						if (r is IEnumerator) StartRoutine(b, (IEnumerator)r, "Start");
 					}
 		}
@@ -200,7 +200,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>Calls a method by name as the engine does; an exception is logged and the frame goes on.</summary>
-		internal static object Call(MonoBehaviour b, string name, object value, bool withValue)
+		internal static object Call(MonoBehaviour b, string name, object value)
 		{
 			MethodInfo m = FindMethod(b.GetType(), name);
 			if (m == null) return null;
@@ -231,14 +231,14 @@ namespace UnityEngine
 				MonoBehaviour b = c as MonoBehaviour;
 				if (b == null || b.destroyed || FindMethod(b.GetType(), method) == null) continue;
 				any = true;
-				Call(b, method, value, true);
+				Call(b, method, value);
 			}
 			return any;
 		}
 
 		internal static void Broadcast(string method, object value)
 		{
-			foreach (MonoBehaviour b in behaviours.ToArray()) if (b.live && !b.destroyed) Call(b, method, value, true);
+			foreach (MonoBehaviour b in behaviours.ToArray()) if (b.live && !b.destroyed) Call(b, method, value);
 		}
 
 		internal static void AddInvoke(MonoBehaviour b, string method, float time, float repeat)
@@ -253,7 +253,7 @@ namespace UnityEngine
 				if (i.owner.destroyed) { invokes.Remove(i); continue; }
 				if (!invokes.Contains(i) || Time.time < i.at) continue;
 				if (i.repeat > 0f) i.at += i.repeat; else invokes.Remove(i);
-				Call(i.owner, i.method, null, false);
+				Call(i.owner, i.method, null);
 			}
 		}
 
@@ -321,8 +321,8 @@ namespace UnityEngine
 			MonoBehaviour b = comp as MonoBehaviour;
 			if (b != null)
 			{
-				if (b.live) { b.live = false; Call(b, "OnDisable", null, false); }
-				if (b.awoken) Call(b, "OnDestroy", null, false);
+				if (b.live) { b.live = false; Call(b, "OnDisable", null); }
+				if (b.awoken) Call(b, "OnDestroy", null);
 				behaviours.Remove(b);
 				invokes.RemoveAll(i => i.owner == b);
 				routines.RemoveAll(r => r.owner == b);

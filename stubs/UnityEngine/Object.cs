@@ -202,7 +202,7 @@ namespace UnityEngine
 		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
 		public Coroutine StartCoroutine(string methodName, object value)
 		{
-			object r = Engine.Call(this, methodName, value, true);
+			object r = Engine.Call(this, methodName, value);
 			return r is IEnumerator ? Engine.StartRoutine(this, (IEnumerator)r, methodName) : null;
 		}
 		public void StopCoroutine(string methodName) { Engine.routines.RemoveAll(c => c.owner == this && c.methodName == methodName); }

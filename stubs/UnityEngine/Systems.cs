@@ -63,7 +63,6 @@ namespace UnityEngine
 			mouseDown = new HashSet<int>(queuedMouse); queuedMouse.Clear();
 			touching = queuedTouch; queuedTouch = false;
 		}
-		internal static void EndFrame() { }
 
 		static KeyCode Parse(string name)
 		{
