@@ -58,6 +58,12 @@ public abstract class GameTest : IDisposable
 			if (tutorialDone) PlayerPrefs.SetInt(GameData.TuorialGunComplete, 1);
 		});
 		if (gun) Do("sdk 88");
+		StartLevel(id);
+	}
+
+	/// <summary>From the menu through mission select and the loading screen, the level opened first.</summary>
+	protected void StartLevel(int id)
+	{
 		for (int i = 0; i < id; i++) Save.have_level_list[i] = 1;
 		UnityEngine.Random.InitState(id);
 		Do("click " + UI + "main/single", "click " + UI + "single/level" + id + "/map", "click " + UI + "single/start", "wait 20");

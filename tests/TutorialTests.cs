@@ -61,8 +61,7 @@ public class TutorialTests : GameTest
 
 		Commands.Start();
 		Do("click " + UI + "before/enter", "sdk 88");
-		Save.have_level_list[0] = 1;
-		Do("click " + UI + "main/single", "click " + UI + "single/level1/map", "click " + UI + "single/start", "wait 20");
+		StartLevel(1);
 		ReachAmbush();
 		Assert.False(Player.tiping);
 		Assert.Equal(6, Tuorial.TuorialId);

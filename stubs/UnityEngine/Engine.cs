@@ -76,14 +76,14 @@ namespace UnityEngine
 			Input.BeginFrame();
 			RunStarts();
 			Physics.Step();
-			foreach (MonoBehaviour b in behaviours.ToArray()) if (b.live && b.started && !b.destroyed) Call(b, "Update", null);
+			RunAll("Update");
 			// what Update spawned starts this frame, before its first Update
 			RunStarts();
 			RunInvokes();
 			RunRoutines();
-			foreach (MonoBehaviour b in behaviours.ToArray()) if (b.live && b.started && !b.destroyed) Call(b, "LateUpdate", null);
+			RunAll("LateUpdate");
 			GUI.BeginFrame();
-			foreach (MonoBehaviour b in behaviours.ToArray()) if (b.live && b.started && !b.destroyed) Call(b, "OnGUI", null);
+			RunAll("OnGUI");
 			RunDestroys();
 			if (loads.Count > 0)
 			{
@@ -170,6 +170,11 @@ namespace UnityEngine
 			}
 			if (!active) routines.RemoveAll(r => r.owner.go == g);
 			foreach (Transform ch in g.transform.children.ToArray()) Refresh(ch.gameObject);
+		}
+
+		static void RunAll(string method)
+		{
+			foreach (MonoBehaviour b in behaviours.ToArray()) if (b.live && b.started && !b.destroyed) Call(b, method, null);
 		}
 
 		static void RunStarts()
