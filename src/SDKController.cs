@@ -17,6 +17,7 @@ public class SDKController : MonoBehaviour
     private AndroidJavaObject jo;
     public bool sdkReturn;
     public string sdkReturnValue;
+    public string deviceInitValue;
     private static SDKController _instance;
     private bool enableReceive;
    
@@ -82,12 +83,11 @@ public class SDKController : MonoBehaviour
         value = jo.Call<int>( "DeviceInitialise" );
         if (value == 0)
         {
-            // This appends to sdkReturnValue, which is also used as the queued action code.
-            sdkReturnValue += " Return 0 Device Init Success";
+            deviceInitValue = "Return 0 Device Init Success";
         }
         else
         {
-            sdkReturnValue += " Resturn " + value + " Devices Init Failed";
+            deviceInitValue = "Resturn " + value + " Devices Init Failed";
         }
         return value;
     }

@@ -13,7 +13,7 @@ public class PhoneTests : GameTest
 		Player.bullet_now = 3;
 		Do("sdk 2");
 		Assert.Equal(3, Player.bullet_now);
-		Do("sdk 88", "wait 0.1", "sdk 2", "wait 0.1");
+		Do("sdk 88", "sdk 2", "wait 0.1");
 		Assert.Equal(30, Player.bullet_now);
 		Assert.False(Active(Fight + "changeFight"));
 		Player.bullet_now = 3;

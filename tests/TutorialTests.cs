@@ -13,7 +13,7 @@ public class TutorialTests : GameTest
 		Do("wait 0.1");
 		Assert.Equal(0f, Time.timeScale);
 		Assert.Equal("Enemies ahead! Shoot them down.", Text(UI + "fight/tip/currentTip/tipText"));
-		Do("mouse 0", "wait 0.1");
+		Do(gun ? "sdk 1" : "mouse 0", "wait 0.1");
 		Assert.Equal(1f, Time.timeScale);
 	}
 
