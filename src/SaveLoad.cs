@@ -118,14 +118,12 @@ public class SaveLoad : MonoBehaviour {
     public void Save_pack()
     {
         int diamond = PlayerPrefs.GetInt( "diamond_number", 0 );
-        // A currency of 0 or less is never written, so spending down to zero keeps the old stored
-        // value.
-        if( diamond != diamond_number && diamond_number > 0 )
+        if( diamond != diamond_number && diamond_number >= 0 )
         {
             PlayerPrefs.SetInt("diamond_number",diamond_number);
         }
         int coin = PlayerPrefs.GetInt( "coin_number", 0 );
-        if( coin != coin_number && coin_number > 0 )
+        if( coin != coin_number && coin_number >= 0 )
         {
             PlayerPrefs.SetInt("coin_number",coin_number);
         }

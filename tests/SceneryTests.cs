@@ -22,8 +22,8 @@ public class SceneryTests : GameTest
 		Func<int> bursts = () => GameObject.FindObjectsOfType<effect>().Count(e => Vector3.Distance(e.transform.position, ship.transform.position) < 4f);
 		Assert.True(WaitFor(() => bursts() > 0, 5));
 		Assert.True(WaitFor(() => !ship.gameObject.activeSelf, 6));
-		Assert.True(FightReport.Instance.hitCount >= 1);
 		Assert.True(WaitFor(() => bursts() == 0, 3));
+		Assert.Equal(1, FightReport.Instance.hitCount);
 
 		Assert.True(FightUntil(() => Player.palyer_route == 2, 40));
 		Do("mouse 0");
@@ -64,7 +64,7 @@ public class SceneryTests : GameTest
 	}
 
 	[Fact]
-	public void TheShopNeedsBothCurrencies()
+	public void TheShopNeedsBothCurrenciesAndABalanceSpentToZeroIsSaved()
 	{
 		ToMenu();
 		Save.coin_number = 100000;
@@ -72,5 +72,10 @@ public class SceneryTests : GameTest
 		Assert.True(Active(UI + "main/shop/recharge"));
 		Assert.Equal(0, Have(2));
 		Assert.Equal(100000, Save.coin_number);
+
+		Save.diamond_number = 50;
+		Do("send UI OnApplicationFocus false", "click " + UI + "main/shop/recharge/backlist", "click " + UI + "main/shop/list/slots/item_show#2", "click " + UI + "main/shop/confirm/buy", "quit");
+		Commands.Start();
+		Assert.Equal(0, Save.diamond_number);
 	}
 }
