@@ -131,6 +131,7 @@ public class FPSDemoMain : MonoBehaviour {
         UI.GetComponent<UpdateNUI>().PlayStorySound(23);
         
         UI.GetComponent<UpdateNUI>().isTuorialMode = false;
+        UI.GetComponent<UpdateNUI>().kill_enemy = 0;
 
         GameObject.FindGameObjectWithTag("UI").transform.FindChild("Camera").GetComponent<NewPlayerTuorial>().CloseTuorial();
 

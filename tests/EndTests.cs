@@ -60,6 +60,7 @@ public class EndTests : GameTest
 		Assert.True(Active(UI + "load"));
 		Do("wait 20");
 		Assert.Equal("level2", Application.loadedLevelName);
+		Assert.Equal(0, Nui.kill_enemy);
 	}
 
 	[Fact]
