@@ -340,6 +340,7 @@ public class handle_sence : MonoBehaviour
 				{
 					cur_obj=cur_parent.FindChild("skill").gameObject;
 					cur_obj.GetComponent<UITexture>().mainTexture=show_item[i].GetComponent<shop_item>().skill_item.GetComponent<shop_item>().item_icon;
+					cur_obj.SetActive(true);
 				}else
 				{
 					cur_obj=cur_parent.FindChild("skill").gameObject;
