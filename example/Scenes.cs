@@ -317,6 +317,7 @@ public static class Scenes
 			Picture(slot, "icon");
 			Picture(slot, "skill");
 		}
+		Sprite(shopGo, "hero", "zhujiao1").gameObject.AddComponent<shop_play>();
 		GameObject chargeBtn = Touchable(shop.buy_sence, "charge");
 		BuyCtrl open = chargeBtn.AddComponent<BuyCtrl>();
 
@@ -382,6 +383,7 @@ public static class Scenes
 		ar.tag = "ArCam";
 		ar.camMat = new Material();
 		GameObject gyro = Obj("gyroCam", vs);
+		gyro.tag = "MainCamera";
 		gyro.AddComponent<Camera>();
 		gyro.AddComponent<GyroscopeTest>();
 		Box<Transform>(At(Obj("devCam", vs), 0, 0, 10), new Vector3(4, 4, 4), Vector3.zero);
