@@ -664,6 +664,7 @@ public static class Scenes
 		Box<Transform>(lockGo, Vector3.one, Vector3.zero);
 		lockGo.AddComponent<AudioSource>();
 		SuoTouManager suo = lockGo.AddComponent<SuoTouManager>();
+		suo.DeathSound = Clip("lockBreak");
 		suo.tipText = Label(tips.gameObject, "lockTip");
 		end.finish = Obj("finishEffect", end.gameObject).AddComponent<FinishEffect>();
 		end.finish.gameObject.AddComponent<MeshRenderer>();

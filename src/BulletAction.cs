@@ -14,7 +14,7 @@ public class BulletAction : MonoBehaviour {
 
 	void Update () {
 		// Moves speed units every frame, so the travel rate depends on frame rate.
-		transform.Translate(transform.forward * speed); //前移
+		transform.Translate(Vector3.forward * speed); //前移
 	}
 
     void OnTriggerEnter(Collider other)

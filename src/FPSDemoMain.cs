@@ -424,12 +424,13 @@ public class FPSDemoMain : MonoBehaviour {
                 break;
         }
         // Story and tip overlays store the sub-state to return to in one shared temp_fight_sence
-        // slot, then restore it when the flag drops.
+        // slot, then restore it when the flag drops. Neither stores the other overlay there.
         if (Player.GetComponent<playerAIController>().storying)
         {
             if(current_fight_sence != fight_sence.story)
             {
-                temp_fight_sence =  current_fight_sence;
+                if (current_fight_sence != fight_sence.tip)
+                    temp_fight_sence =  current_fight_sence;
                 current_fight_sence = fight_sence.story;
             }
         }
@@ -445,7 +446,8 @@ public class FPSDemoMain : MonoBehaviour {
         {
             if (current_fight_sence != fight_sence.tip)
             {
-                temp_fight_sence = current_fight_sence;
+                if (current_fight_sence != fight_sence.story)
+                    temp_fight_sence = current_fight_sence;
                 current_fight_sence = fight_sence.tip;
             }
         }

@@ -77,16 +77,16 @@ public class LoginReward : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Compares calendar dates only: the next calendar day advances the streak (day 7 wraps to 1),
-	/// a gap of two or more days or a clock moved back resets it to 1, and the same day leaves it
-	/// unchanged.
+	/// Compares calendar dates only: the next calendar day advances a claimed streak once (day 7
+	/// wraps to 1), a gap of two or more days or a clock moved back resets it to 1, and the same
+	/// day leaves it unchanged.
 	/// </summary>
 	private void CalculateTimeToAddCoins(DateTime d1 ,DateTime d2, int day1, int day2){
 		TimeSpan span = d2.Subtract(d1);
 		
 		int interval = (d2.Date - d1.Date).Days;
 		
-		if(interval == 1){
+		if(interval == 1 && getBonus == 1){
 			continuousLoginDay ++;
 			if(continuousLoginDay > 7){
 				continuousLoginDay = 1;

@@ -19,7 +19,7 @@ public class SuoTouManager : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-	
+		m_Audio = audio;
 	}
 	
 	// Update is called once per frame

@@ -224,9 +224,9 @@ public class Target : MonoBehaviour {
         {
             int rangePoint = Random.Range( 0, pickPoints.Count );
 
-            // Retries recursively until it draws a point other than the last one. With only one
-            // pick point and more than one tower, the recursion never ends.
-            if( rangePoint != towerPoint )
+            // Retries recursively until it draws a point other than the last one, unless there is
+            // only one pick point.
+            if( rangePoint != towerPoint || pickPoints.Count == 1 )
             {
                 towerPoint = rangePoint;
                 Transform point = pickPoints[rangePoint] ;

@@ -1,6 +1,7 @@
 using UnityEngine;
 
 public class Test : MonoBehaviour {
+	float lastTimeScale = 1;
 
 	void Start ()
     {
@@ -14,12 +15,14 @@ public class Test : MonoBehaviour {
 
     void OnEnable()
     {
-        // Enabling this doubles game speed, and disabling it does not restore it.
+        // Enabling this doubles game speed; disabling it restores the speed it found.
+        lastTimeScale = Time.timeScale;
         Time.timeScale = 2;
         print( "000000000000000" );
     }
     void OnDisable()
     {
+        Time.timeScale = lastTimeScale;
         print( "11111111111111111111" );
     }
 }

@@ -128,11 +128,12 @@ public class airship : MonoBehaviour
 		}
 		else
 		{
-			// After the last child, Die is scheduled once, dead_delay seconds later.
+			// After the last child, Die is scheduled and the death sound plays, once; Die runs
+			// dead_delay seconds later.
 			vp_Timer.In(this.dead_delay, new vp_Timer.Callback(this.Die), null);
 			this.die = false;
+			base.audio.PlayOneShot(this.DeathSound);
 		}
-		base.audio.PlayOneShot(this.DeathSound);
 	}
 
 	protected virtual void RemoveBulletHoles()

@@ -859,11 +859,12 @@ public class handle_button : MonoBehaviour
         handle_Release();     //处理松开按键时的事情
     }
     /// <summary>
-    /// isPressed is ignored, so handle_down runs on both press and release events.
+    /// A press runs handle_down and a release runs handle_Release, also when the finger slid off.
     /// </summary>
     void OnPress(bool isPressed) //支持手机按下时激活
     {
-        handle_down();
+        if (isPressed) handle_down();
+        else handle_Release();
     }
 	
 	

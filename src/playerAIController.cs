@@ -152,6 +152,14 @@ public class playerAIController : MonoBehaviour
 		if (!HaveUI())
 			return;
 
+		// The death timer's thread only raises deadTimeUp; the dead state is applied here.
+		if (deadTimeUp)
+		{
+			deadTimeUp = false;
+			UpdateNUI.SetHideDeadState();
+			current_state = player_state.dead;
+		}
+
 		// A "1" from the device is skipped. The flag is cleared after handling so each value is
 		// handled once.
 		if (sdkControl.sdkReturn&&sdkControl.sdkReturnValue!="1")
@@ -168,7 +176,8 @@ public class playerAIController : MonoBehaviour
 			// later frames.
 			if (current_state != player_state.story)
 			{
-				temp_state = current_state;
+				if (current_state != player_state.tip)
+					temp_state = current_state;
 				current_state = player_state.story;
 			}
 			if (Input.GetMouseButton(0) && storying)
@@ -188,7 +197,8 @@ public class playerAIController : MonoBehaviour
 		{
 			if (current_state != player_state.tip)
 			{
-				temp_state = current_state;
+				if (current_state != player_state.story)
+					temp_state = current_state;
 				current_state = player_state.tip;
 				// Update still runs at timeScale 0, so the click below is still read and resumes
 				// time.
@@ -254,9 +264,9 @@ public class playerAIController : MonoBehaviour
             }
             hitInfo = new RaycastHit();
 
-            // The hit result is not checked. With no hit, hitInfo keeps its default and its point,
-            // the zero vector, becomes the bullet target.
-            Physics.Raycast(bulletPosition.transform.position, bulletPosition.transform.forward, out hitInfo);
+            // With no hit, the bullet targets a point straight ahead.
+            if (!Physics.Raycast(bulletPosition.transform.position, bulletPosition.transform.forward, out hitInfo))
+                hitInfo.point = bulletPosition.transform.position + bulletPosition.transform.forward * 100;
             Vector3 temp_b_pos = bulletPosition.transform.position;
             GameObject temp_bullet = (GameObject)Instantiate(bullet_mesh, temp_b_pos, Quaternion.identity);
 			// Keeps the pitch and yaw of the aim but drops roll.
@@ -491,7 +501,7 @@ public class playerAIController : MonoBehaviour
     public virtual void Die()
     {
         // Stops the game. The System.Timers timer below runs on wall-clock time, so it still fires
-        // while timeScale is 0.
+        // while timeScale is 0; Update applies it on the game's thread.
         Time.timeScale = 0;
         RemoveBulletHoles();
 
@@ -516,15 +526,29 @@ public class playerAIController : MonoBehaviour
         tPlayTimer.Enabled = true;
         tPlayTimer.AutoReset = false;
     }
+    volatile bool deadTimeUp;
     void OnTimedEvent(System.Object source, ElapsedEventArgs e)
     {
-        UpdateNUI.SetHideDeadState();
-        current_state = player_state.dead;
+        deadTimeUp = true;
     }
 
    
     public virtual void Respawn()
     {
+        // Unity's overloaded equality makes a destroyed component compare equal to null.
+        if (this==null)
+        {
+            return;
+        }
+
+        // If something occupies the start position within RespawnCheckRadius, respawn is retried
+        // after a random delay instead, before anything is consumed.
+        if ( Physics.CheckSphere(m_StartPosition, RespawnCheckRadius, 1342177280))
+		{
+			vp_Timer.In(UnityEngine.Random.Range(MinRespawnTime, MaxRespawnTime), (Respawn));
+			return;
+		}
+
         PlayerReborn(palyer_route);
 
         // Uses the count cached by Update, then re-syncs it after consuming one relife item.
@@ -535,20 +559,6 @@ public class playerAIController : MonoBehaviour
 
         }
         saveData();
-
-        // Unity's overloaded equality makes a destroyed component compare equal to null.
-        if (this==null)
-        {
-            return;
-        }
-
-        // If something occupies the start position within RespawnCheckRadius, respawn is retried
-        // after a random delay instead.
-        if ( Physics.CheckSphere(m_StartPosition, RespawnCheckRadius, 1342177280))
-		{
-			vp_Timer.In(UnityEngine.Random.Range(MinRespawnTime, MaxRespawnTime), (Respawn));
-			return;
-		}
 
         Reactivate();
 

@@ -20,7 +20,9 @@ public class pointerCtrl : MonoBehaviour
 
         hitInfo = new RaycastHit();
 
-        Physics.Raycast(transform.position, transform.forward, out hitInfo);//检测射线击中物体
+        //检测射线击中物体; with no hit, the point is straight ahead
+        if (!Physics.Raycast(transform.position, transform.forward, out hitInfo))
+            hitInfo.point = transform.position + transform.forward * 100;
 
         Debug.DrawRay(transform.position, transform.forward, Color.red);//绘制射线向前画线
 

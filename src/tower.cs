@@ -203,7 +203,7 @@ public class tower : MonoBehaviour
 			vp_Utility.Instantiate(DeathEffect, transform.position, transform.rotation);
 		}
 		
-		audio.PlayOneShot(DeathSound);
+		AudioSource.PlayClipAtPoint(DeathSound, transform.position);
 		
 		GameObject _player = GameObject.FindGameObjectWithTag( "Player" );
 		_player.GetComponent<playerAIController>().kill_enemy++;

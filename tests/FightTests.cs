@@ -27,8 +27,72 @@ public class FightTests : GameTest
 		Assert.Null(end.spawnBoss);
 		Assert.Equal(0, end.specialCount);
 		Assert.False(Go("T3/suotou").activeSelf);
+		Assert.Equal("lockBreak", Go("T3/suotou").GetComponent<AudioSource>().lastOneShot.name);
 		Assert.True(WaitFor(() => Player.current_state == player_state.win, 20));
 		Assert.Equal(1, Save.have_level_list[1]);
+	}
+
+	[Fact]
+	public void AStoryAndATipTogetherBothReturnToTheFight()
+	{
+		ToLevel(1);
+		ReachAmbush();
+		Player.storying = Player.tiping = true;
+		Do("wait 0.1", "mouse 0", "wait 0.1");
+		Assert.Equal(player_state.fire, Player.current_state);
+		Assert.Equal(fight_sence.fight, Demo.current_fight_sence);
+	}
+
+	[Fact]
+	public void ATowerPointWithOneSpotTakesEveryTower()
+	{
+		ToMenu();
+		GameObject point = new GameObject("T9");
+		point.AddComponent<MeshRenderer>();
+		GameObject spot = new GameObject("spot");
+		spot.tag = "pick";
+		spot.AddComponent<MeshRenderer>();
+		spot.transform.parent = point.transform;
+		Target t = point.AddComponent<Target>();
+		t.current_kind = Target.target_kind.point;
+		t.tower_object = new GameObject("tower");
+		t.All_tower_number = 2;
+		t.CreatePick();
+		Assert.Equal(0, t.All_tower_number);
+	}
+
+	[Fact]
+	public void ARespawnBlockedAtTheStartUsesOneKit()
+	{
+		ToLevel(1);
+		ReachAmbush();
+		SetHave(7, 2);
+		GameObject block = new GameObject("block");
+		block.layer = 28;
+		block.AddComponent<BoxCollider>();
+		Do("wait 0.05");
+		Player.Respawn();
+		Do("wait 3.1");
+		UnityEngine.Object.Destroy(block);
+		Do("wait 3.1");
+		Assert.Equal(1, Have(7));
+	}
+
+	[Fact]
+	public void ShotsAndGrenadesAtTheOpenSkyGoStraightAhead()
+	{
+		ToLevel(1);
+		ReachAmbush();
+		GameObject sky = new GameObject("sky");
+		sky.transform.position = Player.transform.position + new Vector3(0, 100, 0);
+		Do("aim sky", "key T", "wait 0.05");
+		Transform shot = GameObject.Find("bullet1(Clone)").transform;
+		Vector3 from = shot.position;
+		Do("wait 0.05");
+		Assert.True(shot.position.y > from.y);
+		Go("player/pointer").transform.rotation = Quaternion.Euler(-60, 0, 0);
+		Do("key Q");
+		Assert.True(GameObject.FindObjectsOfType<Rigidbody>().All(r => r.velocity.y > 0));
 	}
 
 	[Fact]
@@ -50,6 +114,10 @@ public class FightTests : GameTest
 		Assert.Equal("enemyDeath", GameObject.Find("AudioPlay").GetComponent<AudioSource>().lastOneShot.name);
 		Do("wait 0.5");
 		Assert.True(enemy == null);
+		Do("press " + Fight + "changeFight");
+		Go(Fight + "changeFight").SendMessage("OnPress", false);
+		Do("wait 0.2");
+		Assert.False(Demo.m_Demo.PlayerEventHandler.Attack.Active);
 	}
 
 	[Fact]

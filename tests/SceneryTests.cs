@@ -11,6 +11,10 @@ public class SceneryTests : GameTest
 		ToLevel(1);
 		ReachAmbush();
 		SetHave(8, 5);
+		Go("Test").SetActive(true);
+		Assert.Equal(2f, Time.timeScale);
+		Go("Test").SetActive(false);
+		Assert.Equal(1f, Time.timeScale);
 		GameProperties.SArmorAttackMultiplier entry = GameProperties.ArmorAttackMatrix.Last();
 		Assert.Equal(2f, entry.Multiplier);
 
@@ -24,6 +28,11 @@ public class SceneryTests : GameTest
 		Assert.True(WaitFor(() => !ship.gameObject.activeSelf, 6));
 		Assert.True(WaitFor(() => bursts() == 0, 3));
 		Assert.Equal(1, FightReport.Instance.hitCount);
+		Assert.Equal(1, ship.GetComponent<AudioSource>().oneShots);
+		GameObject tower = Go("tower_2");
+		tower.SendMessage("Damage1", 1000f);
+		Assert.True(WaitFor(() => !tower.activeSelf, 3));
+		Assert.Equal("towerDeath", GameObject.Find("One shot audio").GetComponent<AudioSource>().clip.name);
 
 		Assert.True(FightUntil(() => Player.palyer_route == 2, 40));
 		Do("mouse 0");

@@ -20,6 +20,8 @@ public class VersusTests : GameTest
 		ToVersus();
 		Assert.Equal(new float[] { 50, 35, 30 }, new[] { Info.bulletNum, Info.healthNumb, Info.hideTime });
 		Assert.True(Get<deviceCam>(Vs + "ArCam").cameraTexture.isPlaying);
+		Go(Vs + "firePoint").transform.rotation = Quaternion.Euler(0, 90, 0);
+		Go(Vs + "devCam").transform.position = new Vector3(10, 0, 0);
 		Do("click " + Vs + "changeFight", "wait 0.2");
 		Assert.Equal(49f, Info.bulletNum);
 		Assert.NotNull(GameObject.Find("arHit(Clone)"));

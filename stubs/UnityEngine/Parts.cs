@@ -271,9 +271,20 @@ namespace UnityEngine
 		{
 			get { return startedAt >= 0f && clip != null && (loop || Time.realtimeSinceStartup - startedAt < clip.length); }
 		}
-		public void Play() { if (clip != null) startedAt = Time.realtimeSinceStartup; }
+		// A disabled source, or one on an inactive object, plays nothing.
+		bool Playable { get { return enabled && gameObject.activeInHierarchy; } }
+		public void Play() { if (clip != null && Playable) startedAt = Time.realtimeSinceStartup; }
 		public void Stop() { startedAt = -1f; }
-		public void PlayOneShot(AudioClip c) { if (c != null) { lastOneShot = c; oneShots++; } }
+		public void PlayOneShot(AudioClip c) { if (c != null && Playable) { lastOneShot = c; oneShots++; } }
+		public static void PlayClipAtPoint(AudioClip clip, Vector3 position)
+		{
+			GameObject g = new GameObject("One shot audio");
+			g.transform.position = position;
+			AudioSource s = g.AddComponent<AudioSource>();
+			s.clip = clip;
+			s.Play();
+			Destroy(g, clip.length);
+		}
 	}
 
 	public class AnimationClip : Object { public float length = 1f; }
