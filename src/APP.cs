@@ -20,11 +20,12 @@ public class APP : MonoBehaviour{
 
 
 	/// <summary>
-	/// Commands arrive as numeric strings; int.Parse throws on text that is not an integer, and
-	/// numbers without a case, such as 6, do nothing.
+	/// Commands arrive as numeric strings; text that is not an integer reads as 0, and numbers
+	/// without a case, such as 6, do nothing.
 	/// </summary>
 	public void sdk_comm(	string comm_number){
-		int comm = int.Parse (comm_number);
+		int comm;
+		int.TryParse (comm_number, out comm);
 		switch (comm) {
 		case 0:
 			break;

@@ -43,8 +43,9 @@ public class DemageShow : MonoBehaviour {
 
     public void ShowHide()
     {
-        // This flips visibility, so the result depends on how many times it has been called.
-        texutre.enabled = !texutre.enabled;
+        // Shows the cloak while cloaked and ends any damage countdown, which would hide it.
+        showDemageTick = false;
+        texutre.enabled = FightVsInfo.GetInstance().hideState;
         texutre.mainTexture = hideTextrue;
     }
 

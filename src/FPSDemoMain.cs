@@ -582,9 +582,9 @@ public class FPSDemoMain : MonoBehaviour {
         if (route_list.Length > 0)
         {
             int adapt_target = Player.GetComponent<playerAIController>().palyer_route;
-            Vector3 target = route_list[adapt_target].transform.position;
             if (adapt_target < route_list.Length)
             {
+                Vector3 target = route_list[adapt_target].transform.position;
                 // The snap distance is fixed at 0.2 here, not adapt_distance.
                 if (Vector3.Distance(Player.transform.position, target) <= 0.2f)
                 {
@@ -948,8 +948,10 @@ public class FPSDemoMain : MonoBehaviour {
     //和sdk交互,参数为输入框
     public void sdk_comm(string comm_number)
     {
-        // int.Parse throws on text that isn't an integer; only "1" has an effect.
-        switch (int.Parse(comm_number))
+        // Text that isn't an integer reads as 0; only "1" has an effect.
+        int comm;
+        int.TryParse(comm_number, out comm);
+        switch (comm)
         {
             case 0:
                 break;

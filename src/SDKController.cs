@@ -42,8 +42,8 @@ public class SDKController : MonoBehaviour
         {
             ReceiveSdkAction("1");
         }
-        // The right mouse button is read while held, so reload fires every frame it is down.
-        if( Input.GetKeyDown( KeyCode.Alpha2 )||Input.GetMouseButton(1) )
+        // The right mouse button reloads once per press.
+        if( Input.GetKeyDown( KeyCode.Alpha2 )||Input.GetMouseButtonDown(1) )
         {
             ReceiveSdkAction( "2" );
         }

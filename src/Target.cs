@@ -160,15 +160,14 @@ public class Target : MonoBehaviour {
                 break;
             }
                 Vector3 tempPos=point.position;
-                // This raises the spawn point itself, so each pickup spawned at the same point
-                // sits 2.75 units higher than the one before.
+                // Each pickup spawns 2.75 units above its point.
                 tempPos.y += 2.75f;
-                point.position = tempPos;
             if (pick_object != null)
             {
-                GameObject tempObj = Instantiate(pick_object, point.position, point.rotation) as GameObject;
+                GameObject tempObj = Instantiate(pick_object, tempPos, point.rotation) as GameObject;
                 tempObj.SetActive( true );
                 pick p = tempObj.GetComponent<pick>();
+                if( (i == 0) && mustCreateArmor ) tempIndex = 0;
                 bool tipState = SaveLoad.GetInstance().GetPickSatate( tempIndex );
                 // With mustCreateArmor, the first pickup is always armor. Its label shows the
                 // amount only from 500 up.

@@ -121,15 +121,17 @@ public class UpdateNUI : MonoBehaviour
 
 	void Start () 
 	{
-        Instance = this;
 		// A negative sleep timeout keeps the screen awake for the whole game.
 		Screen.sleepTimeout = -1;
 		GameObject ui = GameObject.FindGameObjectWithTag("UI");
-        // Only the object tagged "UI" survives; any other copy destroys itself so one controller
-        // persists across scene loads. Instance has already been set to this object before the
-        // check.
+        // Only the object tagged "UI" survives; any other copy destroys itself and stops, so one
+        // controller persists across scene loads and stays Instance.
         if(ui != this.gameObject)
+        {
             Destroy(this.gameObject);
+            return;
+        }
+        Instance = this;
 		DontDestroyOnLoad(this);
         current_sence = game_sence.before;
 		current_fight_sence = fight_sence.fight;

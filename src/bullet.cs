@@ -30,7 +30,7 @@ public class bullet : MonoBehaviour
 			  	// The zero vector means no target. Without a target the bullet stays put.
 			  	if (target != Vector3.zero)
 			  	{
-					transform.Translate (Vector3.forward*1);
+					transform.Translate (Vector3.forward * speed * Time.deltaTime);
 				}
 		}
 	}

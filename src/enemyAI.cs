@@ -259,10 +259,13 @@ public class enemyAI : MonoBehaviour
 				else
 				{
 					//转方向
-					Quaternion quat = Quaternion.LookRotation(target.position - this.transform.position, Vector3.up);
-					this.transform.rotation = Quaternion.Slerp (this.transform.rotation,quat, Time.deltaTime*1);
+					if (target != null)
+					{
+						Quaternion quat = Quaternion.LookRotation(target.position - this.transform.position, Vector3.up);
+						this.transform.rotation = Quaternion.Slerp (this.transform.rotation,quat, Time.deltaTime*1);
+					}
 					//设置调整完方向才能攻击
-					if(navmeshagent.enabled && navmeshagent.ToString() == this.gameObject.name)
+					if(navmeshagent.enabled && navmeshagent.gameObject.name == this.gameObject.name)
 					{
 						navmeshagent.Stop();
 						navmeshagent.enabled = false;

@@ -165,7 +165,7 @@ public class pick : MonoBehaviour
         {
             vp_Utility.Instantiate(this.DeathEffect, transform.position, transform.rotation);
         }
-        this.audio.PlayOneShot(DeathSound);
+        AudioSource.PlayClipAtPoint(DeathSound, transform.position);
      
 
         Dead_pick();

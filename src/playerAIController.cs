@@ -385,7 +385,7 @@ public class playerAIController : MonoBehaviour
 			GameObject temp_bullet = (GameObject)Instantiate(item, FPS_camera.transform.position, FPS_camera.transform.rotation);
 			Vector3 hit_target_pos = hitInfo.point;
 			
-			Vector3 temp_glan_postion= new Vector3(FPS_camera.transform.localPosition.x, FPS_camera.transform.localPosition.y, FPS_camera.transform.localPosition.z);
+			Vector3 temp_glan_postion= FPS_camera.transform.position;
 
 			// Adds 0.3 to the forward y so the grenade flies in an upward arc.
 			Vector3 temp_bullet_direction = new Vector3(FPS_camera.transform.forward.x, FPS_camera.transform.forward.y + 0.3f, FPS_camera.transform.forward.z);
