@@ -519,13 +519,15 @@ public class playerAIController : MonoBehaviour
         }
         UpdateNUI.GetInstance().iDeadTip.text = "You are DEAD!";
 
-        // 3000 ms, and AutoReset false stops it after the first Elapsed.
-        Timer tPlayTimer = new Timer(3000);
+        // 3000 ms, and AutoReset false stops it after the first Elapsed. The field keeps the
+        // timer from being collected before it fires.
+        tPlayTimer = new Timer(3000);
         // Hook up the Elapsed event for the timer. 
         tPlayTimer.Elapsed += OnTimedEvent;
         tPlayTimer.Enabled = true;
         tPlayTimer.AutoReset = false;
     }
+    Timer tPlayTimer;
     volatile bool deadTimeUp;
     void OnTimedEvent(System.Object source, ElapsedEventArgs e)
     {

@@ -203,7 +203,7 @@ public class FightTests : GameTest
 		Assert.True(WaitFor(() => Time.timeScale == 0f, 60));
 		Assert.Equal("You are DEAD!", Text(Fight + "deadTip"));
 		Do("wait 3.2");
-		Assert.True(Active(UI + "fight/dead"));
+		Assert.True(WaitFor(() => Active(UI + "fight/dead"), 2));
 		SetHave(7, 1);
 		Do("wait 0.05", "click " + UI + "fight/dead/reborn");
 		Assert.Equal(50f, Player.m_CurrentHealth);

@@ -102,8 +102,9 @@ public abstract class GameTest : IDisposable
 	{
 		ReachAmbush();
 		Assert.True(WaitFor(() => Time.timeScale == 0f, 60));
+		// The death timer runs on a pool thread, which may start late.
 		Do("wait 3.2");
-		Assert.Equal(fight_sence.dead, Demo.current_fight_sence);
+		Assert.True(WaitFor(() => Demo.current_fight_sence == fight_sence.dead, 2));
 	}
 
 	protected static string PathOf(GameObject g)
