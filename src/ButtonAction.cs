@@ -15,10 +15,10 @@ public class ButtonAction : MonoBehaviour {
 	}
 
     void OnClick() {
-        DesposeClickAction();
+        DispatchClickAction();
     }
 
-    private void DesposeClickAction() {
+    private void DispatchClickAction() {
         switch(gameObject.name) {
             case "buygun": Application.OpenURL("http://detail.tmall.com/item.htm?spm=0.0.0.0.wcIJ70&id=39987059567");break;
             case "startVs":

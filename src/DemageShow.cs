@@ -8,12 +8,12 @@ public class DemageShow : MonoBehaviour {
     public Texture demageTextrue;
     public Texture hideTextrue;
     public float initTime = 0.5f;
-    private UITexture texutre;
+    private UITexture texture;
     private float delayTime;
     private bool showDemageTick;
 	// Use this for initialization
 	void Start () {
-        texutre = transform.GetComponent<UITexture>();
+        texture = transform.GetComponent<UITexture>();
         delayTime = initTime;
 	}
 	
@@ -25,7 +25,7 @@ public class DemageShow : MonoBehaviour {
             if (delayTime <= 0)
             {
                 showDemageTick = false;
-                texutre.enabled = false;
+                texture.enabled = false;
             }
         }	
 	}
@@ -36,8 +36,8 @@ public class DemageShow : MonoBehaviour {
         // timers.
         showDemageTick = false;
         delayTime = initTime;
-        texutre.enabled = true;
-        texutre.mainTexture = demageTextrue;
+        texture.enabled = true;
+        texture.mainTexture = demageTextrue;
         showDemageTick = true;
     }
 
@@ -45,11 +45,11 @@ public class DemageShow : MonoBehaviour {
     {
         // Shows the cloak while cloaked and ends any damage countdown, which would hide it.
         showDemageTick = false;
-        texutre.enabled = FightVsInfo.GetInstance().hideState;
-        texutre.mainTexture = hideTextrue;
+        texture.enabled = FightVsInfo.GetInstance().hideState;
+        texture.mainTexture = hideTextrue;
     }
 
     public void InitHideTexture() {
-        texutre.enabled = false;
+        texture.enabled = false;
     }
 }

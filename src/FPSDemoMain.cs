@@ -125,7 +125,7 @@ public class FPSDemoMain : MonoBehaviour {
         m_Demo.PlayerEventHandler.SetPrevWeapon.Try = delegate { return false; };
         m_Demo.PlayerEventHandler.SetNextWeapon.Try = delegate { return false; };
         // Start time of the fight; endTime is set on a loss or a win.
-        FightReport.Instance.benginTime = Time.time;
+        FightReport.Instance.beginTime = Time.time;
 
         UI = GameObject.FindGameObjectWithTag("UI");
         UI.GetComponent<UpdateNUI>().PlayStorySound(23);
@@ -350,7 +350,7 @@ public class FPSDemoMain : MonoBehaviour {
 	public void restart_game()
 	{
         Player.GetComponent<playerAIController>().Respawn();
-		Player.GetComponent<playerAIController>().palyer_route =1 ;
+		Player.GetComponent<playerAIController>().player_route =1 ;
         foreach (GameObject go in route_list)
         {
             go.GetComponent<Target>().can_in = true;
@@ -472,7 +472,7 @@ public class FPSDemoMain : MonoBehaviour {
     {
         if (route_list.Length > 0)
         {
-            int move_target = Player.GetComponent<playerAIController>().palyer_route;
+            int move_target = Player.GetComponent<playerAIController>().player_route;
             Target epoint = route_list[move_target].GetComponent<Target>();
 			
 	        // Because route_list is indexed by route_number, pointIndex equals the player's route
@@ -480,7 +480,7 @@ public class FPSDemoMain : MonoBehaviour {
 	        pointIndex = epoint.route_number;
 
 	        // These checks run every frame while the player is headed to the point, so each action
-	        // can repeat until palyer_route advances.
+	        // can repeat until player_route advances.
 	        if (GameObject.FindGameObjectWithTag("UI").GetComponent<UpdateNUI>().currentGameId == 2)
 	        {
 		        if (pointIndex == 6)
@@ -575,13 +575,13 @@ public class FPSDemoMain : MonoBehaviour {
 
     /// <summary>
     /// Final approach to the current waypoint. Within 0.2 units the player snaps onto it and
-    /// palyer_route moves to the next point; the last point ends the level as a win.
+    /// player_route moves to the next point; the last point ends the level as a win.
     /// </summary>
     void adapt_target()
     {
         if (route_list.Length > 0)
         {
-            int adapt_target = Player.GetComponent<playerAIController>().palyer_route;
+            int adapt_target = Player.GetComponent<playerAIController>().player_route;
             if (adapt_target < route_list.Length)
             {
                 Vector3 target = route_list[adapt_target].transform.position;
@@ -589,13 +589,13 @@ public class FPSDemoMain : MonoBehaviour {
                 if (Vector3.Distance(Player.transform.position, target) <= 0.2f)
                 {
                     Player.transform.position = target;
-                    Player.GetComponent<playerAIController>().palyer_route++;
+                    Player.GetComponent<playerAIController>().player_route++;
                     // More points remain, so movement resumes, and the story of the point just
-                    // reached is loaded from palyer_route - 1.
+                    // reached is loaded from player_route - 1.
                     if (route_list.Length > adapt_target + 1)
                     {
                         Player.GetComponent<playerAIController>().current_state = player_state.move;
-                        Target epoint =route_list[Player.GetComponent<playerAIController>().palyer_route -1].GetComponent<Target>();
+                        Target epoint =route_list[Player.GetComponent<playerAIController>().player_route -1].GetComponent<Target>();
                         story_str = epoint.story_str;
                         // Unused assets are unloaded and a full GC runs once per reached waypoint,
                         // not every frame.
@@ -603,7 +603,7 @@ public class FPSDemoMain : MonoBehaviour {
                         System.GC.Collect();
                         if (story_str != string.Empty)
                         {
-                            int storyId = route_list[Player.GetComponent<playerAIController>().palyer_route -1].GetComponent<Target>().storyId;
+                            int storyId = route_list[Player.GetComponent<playerAIController>().player_route -1].GetComponent<Target>().storyId;
                            Player.GetComponent<playerAIController>().storying = true;
                             UpdateNUI.GetInstance().PlayStorySound(storyId);
                         }
@@ -639,7 +639,7 @@ public class FPSDemoMain : MonoBehaviour {
                     // than once.
                     if (GameObject.FindGameObjectWithTag("UI").GetComponent<UpdateNUI>().currentGameId == 1)
                     {
-                        int tmp = route_list[Player.GetComponent<playerAIController>().palyer_route].GetComponent<Target>().route_number;
+                        int tmp = route_list[Player.GetComponent<playerAIController>().player_route].GetComponent<Target>().route_number;
                         if (tmp == 1)
                         {
                             map1Groups[1].SetActive(true);
@@ -675,7 +675,7 @@ public class FPSDemoMain : MonoBehaviour {
                     }
                     if (GameObject.FindGameObjectWithTag("UI").GetComponent<UpdateNUI>().currentGameId == 2)
                     {
-                        int tmp = route_list[Player.GetComponent<playerAIController>().palyer_route].GetComponent<Target>().route_number;
+                        int tmp = route_list[Player.GetComponent<playerAIController>().player_route].GetComponent<Target>().route_number;
                         if (tmp == 2)
                         {
                             map2Groups[1].SetActive(true);
@@ -696,7 +696,7 @@ public class FPSDemoMain : MonoBehaviour {
 
                     if (GameObject.FindGameObjectWithTag("UI").GetComponent<UpdateNUI>().currentGameId == 3)
                     {
-                        int tmp = route_list[Player.GetComponent<playerAIController>().palyer_route].GetComponent<Target>().route_number;
+                        int tmp = route_list[Player.GetComponent<playerAIController>().player_route].GetComponent<Target>().route_number;
                         if (tmp == 2)
                         {
                             map3Groups[1].SetActive(true);
@@ -716,7 +716,7 @@ public class FPSDemoMain : MonoBehaviour {
                     }
                     else if (GameObject.FindGameObjectWithTag("UI").GetComponent<UpdateNUI>().currentGameId == 4)
                     {
-                        int tmp = route_list[Player.GetComponent<playerAIController>().palyer_route].GetComponent<Target>().route_number;
+                        int tmp = route_list[Player.GetComponent<playerAIController>().player_route].GetComponent<Target>().route_number;
 
                         if (tmp == 1)
                         {
@@ -733,7 +733,7 @@ public class FPSDemoMain : MonoBehaviour {
                     }
                     else if (GameObject.FindGameObjectWithTag("UI").GetComponent<UpdateNUI>().currentGameId == 5)
                     {
-                        int tmp = route_list[Player.GetComponent<playerAIController>().palyer_route].GetComponent<Target>().route_number;
+                        int tmp = route_list[Player.GetComponent<playerAIController>().player_route].GetComponent<Target>().route_number;
 
                         if (tmp == 3)
                         {

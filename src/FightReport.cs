@@ -19,7 +19,7 @@ public class FightReport : MonoBehaviour {
 
     public int shootBulletCount;
     public int hitCount;
-	public float benginTime;
+	public float beginTime;
 	public float endTime;
 
 	private bool enableSaveData;	
@@ -33,7 +33,7 @@ public class FightReport : MonoBehaviour {
 	GameObject failFightTimeLabel;
 	
 	GameObject winHitRateLabel;
-	GameObject failHitRaTeLabel;
+	GameObject failHitRateLabel;
 	
 	GameObject winShootBulletsLabel;
 	GameObject failShootBulletsLabel;
@@ -61,7 +61,7 @@ public class FightReport : MonoBehaviour {
     /// </summary>
     public int ReportLevel(bool isWin) {
 		
-		float tempSecond = endTime - benginTime;
+		float tempSecond = endTime - beginTime;
 		float temp;
 		if(shootBulletCount == 0){
 			temp = 0f;
@@ -108,12 +108,12 @@ public class FightReport : MonoBehaviour {
 		    LostPage.transform.FindChild("Lostground/KillCountLabel").GetComponent<UILabel>().text 
 			= LostPage.transform.root.GetComponent<UpdateNUI>().kill_enemy.ToString();
 			failFightTimeLabel = LostPage.transform.FindChild("Lostground/FightTimeLabel").gameObject;
-			failHitRaTeLabel = LostPage.transform.FindChild("Lostground/HitRateLabel").gameObject;
+			failHitRateLabel = LostPage.transform.FindChild("Lostground/HitRateLabel").gameObject;
 			failShootBulletsLabel = LostPage.transform.FindChild("Lostground/BulletsLabel").gameObject;
 			
 			failFightTimeLabel.transform.GetComponent<UILabel>().text = tempSecond.ToString().Split('.')[0] + " S";
 			failShootBulletsLabel.transform.GetComponent<UILabel>().text = shootBulletCount.ToString();
-			failHitRaTeLabel.transform.GetComponent<UILabel>().text = temp.ToString("0.0") + "%";
+			failHitRateLabel.transform.GetComponent<UILabel>().text = temp.ToString("0.0") + "%";
 			
 			GameObject.FindGameObjectWithTag("UI").GetComponent<UpdateNUI>().PlayStorySound(25);
 

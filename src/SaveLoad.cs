@@ -232,7 +232,7 @@ public class SaveLoad : MonoBehaviour {
         PlayerPrefs.SetInt( key.ToString(), 1 );
         PlayerPrefs.Save();
     }
-    public bool GetPickSatate(int i)
+    public bool GetPickState(int i)
     {
         bool state=false;
         StringBuilder key=new StringBuilder();

@@ -168,7 +168,7 @@ public class Target : MonoBehaviour {
                 tempObj.SetActive( true );
                 pick p = tempObj.GetComponent<pick>();
                 if( (i == 0) && mustCreateArmor ) tempIndex = 0;
-                bool tipState = SaveLoad.GetInstance().GetPickSatate( tempIndex );
+                bool tipState = SaveLoad.GetInstance().GetPickState( tempIndex );
                 // With mustCreateArmor, the first pickup is always armor. Its label shows the
                 // amount only from 500 up.
                 if( (i == 0) && mustCreateArmor )
@@ -179,7 +179,7 @@ public class Target : MonoBehaviour {
                     }
                     else
                     {
-                        tipState = SaveLoad.GetInstance().GetPickSatate( 0 );
+                        tipState = SaveLoad.GetInstance().GetPickState( 0 );
                         p.tipLabelStr = tipState ? string.Empty : "Armor";
                     }
                     p.armorNumber=armorNumber;

@@ -54,7 +54,7 @@ public class UpdateNUI : MonoBehaviour
     // 场景缩放标示符
     public bool zooming;
 
-    public static bool fist_in = false;
+    public static bool first_in = false;
     public string story_str;
 
     public string tip_str;
@@ -164,13 +164,13 @@ public class UpdateNUI : MonoBehaviour
 		// music may resume.
 		if(!playStorySound.isPlaying)
             GameObject.FindGameObjectWithTag("UI").GetComponent<UpdateNUI>().enablePlayStorySound = false;
-		// fist_in is static, so the start sound and intro movie play once per process, the first
+		// first_in is static, so the start sound and intro movie play once per process, the first
 		// time the main screen is reached.
-		if(!fist_in && current_sence == game_sence.main)
+		if(!first_in && current_sence == game_sence.main)
         {
 			StartCoroutine("PlayStartSound");
 			m_movieTexture .GetComponent<MMT.MobileMovieTexture>().Play(false);
-			fist_in = true;
+			first_in = true;
 		}
 
 		if (current_sence == game_sence.fight)// 战斗场景

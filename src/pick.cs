@@ -204,7 +204,7 @@ public class pick : MonoBehaviour
 	/// <summary>
 	/// Takes effect only if called before Start, which copies it into the label.
 	/// </summary>
-	public void SetTipLableStri(string str) {
+	public void SetTipLabelStr(string str) {
         tipLabelStr = str;
     }
 

@@ -43,7 +43,7 @@ public class playerAIController : MonoBehaviour
 	public float MinDeathDelay;
 	public float MaxDeathDelay;
 
-	public int palyer_route = 1;
+	public int player_route = 1;
 
 	public int bullet_now;
 	public int bullet_max = 500;
@@ -551,7 +551,7 @@ public class playerAIController : MonoBehaviour
 			return;
 		}
 
-        PlayerReborn(palyer_route);
+        PlayerReborn(player_route);
 
         // Uses the count cached by Update, then re-syncs it after consuming one relife item.
         if (relife_item_number > 0)

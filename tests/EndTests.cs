@@ -35,7 +35,7 @@ public class EndTests : GameTest
 		ToLevel(1);
 		WinLevel();
 		Do("wait 0.1");
-		float seconds = FightReport.Instance.endTime - FightReport.Instance.benginTime;
+		float seconds = FightReport.Instance.endTime - FightReport.Instance.beginTime;
 		int bracket = seconds <= 200 ? 4 : seconds <= 300 ? 3 : seconds <= 400 ? 2 : seconds <= 600 ? 1 : 0;
 		int[] coins = { 100, 200, 300, 500, 800 };
 		Assert.Equal(((int)seconds) + " S", Text(UI + "fight/win/currentkill/fightTimeLabel"));
@@ -49,7 +49,7 @@ public class EndTests : GameTest
 		FightReport r = FightReport.Instance;
 		r.shootBulletCount = 20; r.hitCount = 7;
 		Assert.Equal("35.0%", r.GetHitRate());
-		r.benginTime = 0;
+		r.beginTime = 0;
 		foreach (var c in new[] { new { t = 150f, b = 4 }, new { t = 250f, b = 3 }, new { t = 599f, b = 1 }, new { t = 5000f, b = 0 } })
 		{
 			r.endTime = c.t;

@@ -14,11 +14,11 @@ public class FightTests : GameTest
 		Assert.Equal(Vector3.zero, Go("T0").transform.position);
 		Assert.NotNull(GameObject.Find("pickup(Clone)"));
 		Assert.True(WaitFor(() => GameObject.FindGameObjectsWithTag("Enemy").Length == 2, 3));
-		Assert.True(FightUntil(() => Player.palyer_route == 2, 40));
+		Assert.True(FightUntil(() => Player.player_route == 2, 40));
 		Do("wait 0.1");
 		Assert.Equal("The road ahead is guarded by a tower.", Text(UI + "fight/story/currentStory/storyText"));
 		Do("mouse 0");
-		Assert.True(WaitFor(() => Player.palyer_route == 3, 20));
+		Assert.True(WaitFor(() => Player.player_route == 3, 20));
 		Assert.True(WaitFor(() => Active("FinishTips/tip"), 20));
 		Assert.Equal("The BOSS is going to appear!!!", Text("FinishTips/tip"));
 		Assert.True(FightUntil(() => Go("T3/finishEffect/fx").activeSelf, 60));

@@ -86,9 +86,9 @@ public abstract class GameTest : IDisposable
 	protected void WinLevel()
 	{
 		Assert.True(WaitFor(() => Player.current_state == player_state.fire, 10));
-		Assert.True(FightUntil(() => Player.palyer_route == 2, 40));
+		Assert.True(FightUntil(() => Player.player_route == 2, 40));
 		Do("mouse 0");
-		Assert.True(WaitFor(() => Player.palyer_route == 3, 20));
+		Assert.True(WaitFor(() => Player.player_route == 3, 20));
 		Assert.True(FightUntil(() => Player.current_state == player_state.win, 80));
 	}
 

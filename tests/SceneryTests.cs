@@ -34,7 +34,7 @@ public class SceneryTests : GameTest
 		Assert.True(WaitFor(() => !tower.activeSelf, 3));
 		Assert.Equal("towerDeath", GameObject.Find("One shot audio").GetComponent<AudioSource>().clip.name);
 
-		Assert.True(FightUntil(() => Player.palyer_route == 2, 40));
+		Assert.True(FightUntil(() => Player.player_route == 2, 40));
 		Do("mouse 0");
 		Assert.True(WaitFor(() => Go("door").GetComponent<Door>().open, 20));
 		Assert.True(Go("door").GetComponent<Animation>().IsPlaying("open"));
@@ -42,7 +42,7 @@ public class SceneryTests : GameTest
 		Assert.True(WaitFor(() => Go("floor").GetComponent<floor>().level == 2, 20));
 		Assert.True(GameObject.Find("AudioPlay") == null);
 
-		Assert.True(WaitFor(() => Player.palyer_route == 3, 20));
+		Assert.True(WaitFor(() => Player.player_route == 3, 20));
 		hostage h = Go("hostage").GetComponent<hostage>();
 		Assert.True(FightUntil(() => h.current_state == hostage.hostage_state.run, 60));
 		Assert.True(WaitFor(() => h == null, 5));
