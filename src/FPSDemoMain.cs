@@ -639,34 +639,34 @@ public class FPSDemoMain : MonoBehaviour {
                     // than once.
                     if (GameObject.FindGameObjectWithTag("UI").GetComponent<UpdateNUI>().currentGameId == 1)
                     {
-                        int tmp = route_list[Player.GetComponent<playerAIController>().player_route].GetComponent<Target>().route_number;
-                        if (tmp == 1)
+                        int routeNumber = route_list[Player.GetComponent<playerAIController>().player_route].GetComponent<Target>().route_number;
+                        if (routeNumber == 1)
                         {
                             map1Groups[1].SetActive(true);
                         }
-                        if (tmp == 2)
+                        if (routeNumber == 2)
                         {
                             map1Groups[2].SetActive(true);
                             map1Groups[3].SetActive(true);
                             Invoke("CloseMap1Group0", 5);
                         }
-                        if (tmp == 3)
+                        if (routeNumber == 3)
                         {
                             Destroy(map1Groups[1]);
                             map1Groups[4].SetActive(true);
                             map1Groups[5].SetActive(true);
                         }
-                        if (tmp == 4)
+                        if (routeNumber == 4)
                         {
                             Destroy(map1Groups[2]);
                             map1Groups[7].SetActive(true);
                         }
-                        if (tmp == 5)
+                        if (routeNumber == 5)
                         {
                             map1Groups[6].SetActive(true);
                             Destroy(map1Groups[3]);
                         }
-                        if (tmp == 6)
+                        if (routeNumber == 6)
                         {
                             Destroy(map1Groups[4]);
                             Destroy(map1Groups[5]);
@@ -675,20 +675,20 @@ public class FPSDemoMain : MonoBehaviour {
                     }
                     if (GameObject.FindGameObjectWithTag("UI").GetComponent<UpdateNUI>().currentGameId == 2)
                     {
-                        int tmp = route_list[Player.GetComponent<playerAIController>().player_route].GetComponent<Target>().route_number;
-                        if (tmp == 2)
+                        int routeNumber = route_list[Player.GetComponent<playerAIController>().player_route].GetComponent<Target>().route_number;
+                        if (routeNumber == 2)
                         {
                             map2Groups[1].SetActive(true);
                         }
-                        if (tmp == 3)
+                        if (routeNumber == 3)
                         {
                             Invoke("CloseMap2Group0",5);
                         }
-                        if (tmp == 12)
+                        if (routeNumber == 12)
                         {
                             map2Groups[3].SetActive(true);
                         }
-                        if (tmp == 13)
+                        if (routeNumber == 13)
                         {
                             Destroy(map2Groups[2]);
                         }
@@ -696,59 +696,59 @@ public class FPSDemoMain : MonoBehaviour {
 
                     if (GameObject.FindGameObjectWithTag("UI").GetComponent<UpdateNUI>().currentGameId == 3)
                     {
-                        int tmp = route_list[Player.GetComponent<playerAIController>().player_route].GetComponent<Target>().route_number;
-                        if (tmp == 2)
+                        int routeNumber = route_list[Player.GetComponent<playerAIController>().player_route].GetComponent<Target>().route_number;
+                        if (routeNumber == 2)
                         {
                             map3Groups[1].SetActive(true);
                         }
-                        if (tmp == 6)
+                        if (routeNumber == 6)
                         {
                             map3Groups[2].SetActive(true);
                         }
-                        if (tmp == 9)
+                        if (routeNumber == 9)
                         {
                             Destroy(map3Groups[1]);
                         }
-                        if (tmp == 10)
+                        if (routeNumber == 10)
                         {
                             map3Groups[3].SetActive(true);
                         }
                     }
                     else if (GameObject.FindGameObjectWithTag("UI").GetComponent<UpdateNUI>().currentGameId == 4)
                     {
-                        int tmp = route_list[Player.GetComponent<playerAIController>().player_route].GetComponent<Target>().route_number;
+                        int routeNumber = route_list[Player.GetComponent<playerAIController>().player_route].GetComponent<Target>().route_number;
 
-                        if (tmp == 1)
+                        if (routeNumber == 1)
                         {
                             map4Groups[1].SetActive(true);
                         }
-                        if (tmp == 2)
+                        if (routeNumber == 2)
                         {
                             Destroy(map4Groups[0]);
                         }
-                        if (tmp == 10)
+                        if (routeNumber == 10)
                         {
                             map4Groups[2].SetActive(true);
                         }
                     }
                     else if (GameObject.FindGameObjectWithTag("UI").GetComponent<UpdateNUI>().currentGameId == 5)
                     {
-                        int tmp = route_list[Player.GetComponent<playerAIController>().player_route].GetComponent<Target>().route_number;
+                        int routeNumber = route_list[Player.GetComponent<playerAIController>().player_route].GetComponent<Target>().route_number;
 
-                        if (tmp == 3)
+                        if (routeNumber == 3)
                         {
                             map5Groups[1].SetActive(true);
                             map5Groups[3].SetActive(true);
                         }
-                        if (tmp == 4)
+                        if (routeNumber == 4)
                         {
                             Destroy(map5Groups[0]);
                         }
-                        if (tmp == 11)
+                        if (routeNumber == 11)
                         {
                             Destroy(map5Groups[1]);
                         }
-                        if (tmp == 13)
+                        if (routeNumber == 13)
                         {
                             map5Groups[4].SetActive(true);
                         }

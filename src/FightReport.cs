@@ -62,11 +62,11 @@ public class FightReport : MonoBehaviour {
     public int ReportLevel(bool isWin) {
 		
 		float tempSecond = endTime - beginTime;
-		float temp;
+		float rate;
 		if(shootBulletCount == 0){
-			temp = 0f;
+			rate = 0f;
 		}else{
-			temp = ((float)hitCount / (float)shootBulletCount) * 100f;
+			rate = ((float)hitCount / (float)shootBulletCount) * 100f;
 		}
 
         if (isWin) {
@@ -80,7 +80,7 @@ public class FightReport : MonoBehaviour {
             // relies on the current culture using '.' as the decimal mark.
             winFightTimeLabel.transform.GetComponent<UILabel>().text = tempSecond.ToString().Split('.')[0] + " S";
 			winShootBulletsLabel.transform.GetComponent<UILabel>().text = shootBulletCount.ToString();
-			winHitRateLabel.transform.GetComponent<UILabel>().text = temp.ToString("0.0") + "%";
+			winHitRateLabel.transform.GetComponent<UILabel>().text = rate.ToString("0.0") + "%";
 			
             // The first bracket that matches wins, so a time equal to a shared bound gets the
             // lower index.
@@ -113,7 +113,7 @@ public class FightReport : MonoBehaviour {
 			
 			failFightTimeLabel.transform.GetComponent<UILabel>().text = tempSecond.ToString().Split('.')[0] + " S";
 			failShootBulletsLabel.transform.GetComponent<UILabel>().text = shootBulletCount.ToString();
-			failHitRateLabel.transform.GetComponent<UILabel>().text = temp.ToString("0.0") + "%";
+			failHitRateLabel.transform.GetComponent<UILabel>().text = rate.ToString("0.0") + "%";
 			
 			GameObject.FindGameObjectWithTag("UI").GetComponent<UpdateNUI>().PlayStorySound(25);
 

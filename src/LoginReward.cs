@@ -60,10 +60,10 @@ public class LoginReward : MonoBehaviour {
 			DateTime LastDateTime = DateTime.Parse(lastDateTimeStr);
 			
 			// These two day values are passed on but never used by CalculateTimeToAddCoins.
-			int currentDay = LastDateTime.Day;
-			int LastDay = CurrentDateTime.Day;
+			int lastDay = LastDateTime.Day;
+			int currentDay = CurrentDateTime.Day;
 
-			CalculateTimeToAddCoins(LastDateTime ,CurrentDateTime, currentDay, LastDay);
+			CalculateTimeToAddCoins(LastDateTime ,CurrentDateTime, lastDay, currentDay);
 			
 			if(getBonus == 0){
 				ShowLoginBonus(continuousLoginDay);

@@ -78,9 +78,9 @@ public class SaveLoad : MonoBehaviour {
             have_level_list[0]=1;
             have_shop_item[0].GetComponent<shop_item> ().now_have=1;
 
-            for (int itemp = 1; itemp < have_shop_item.Length; itemp++)
+            for (int i = 1; i < have_shop_item.Length; i++)
             {
-                have_shop_item[itemp].GetComponent<shop_item>().now_have = 0;
+                have_shop_item[i].GetComponent<shop_item>().now_have = 0;
             }
             //初始武器
             have_shop_item[6].GetComponent<shop_item>().now_have = 2;

@@ -30,7 +30,7 @@ public class Target : MonoBehaviour {
     public int[] spawnEnemyRate;
     private int CurrentEnemy = 0;
     private int remainEnemy = 0;
-    private float temp ;
+    private float spawnTimer ;
 
     public int All_pick_number = 1;
     public GameObject pick_object;
@@ -41,7 +41,7 @@ public class Target : MonoBehaviour {
     public bool mustCreateArmor = false;
     public float armorNumber=200;
 
-    private int orgionPointNumber=0;
+    private int enemyPointNumber=0;
     private int maxEnemyPointNumber=0;
     private bool showOnce=true;
     //保存僵尸出现点
@@ -56,7 +56,7 @@ public class Target : MonoBehaviour {
     private float delayTime=0;
 
     void Start () {
-        temp=SpawnInterval;
+        spawnTimer=SpawnInterval;
         debug=SDKController.GetInstance().IsDebugEnmy();
         if (debug)
         {
@@ -349,11 +349,11 @@ public class Target : MonoBehaviour {
             }
             else
 			{
-				if( temp >= SpawnInterval )
+				if( spawnTimer >= SpawnInterval )
 				{
 					if (remainEnemy > 0)
 					{
-						// Spawning stops while the live count is at or above maxEnemy; temp is
+						// Spawning stops while the live count is at or above maxEnemy; spawnTimer is
 						// reset so the next try waits a full interval.
 						if ( Detection_enemy() < maxEnemy )
 						{
@@ -382,7 +382,7 @@ public class Target : MonoBehaviour {
 						}
 						else
 						{
-							temp = 0;
+							spawnTimer = 0;
 						}
 					}
 					else
@@ -401,7 +401,7 @@ public class Target : MonoBehaviour {
 				}
 				else
 				{
-					temp += Time.deltaTime;
+					spawnTimer += Time.deltaTime;
 				}
          }
         }
@@ -448,7 +448,7 @@ public class Target : MonoBehaviour {
         {
             return 0;
         }
-        int r = orgionPointNumber;
+        int r = enemyPointNumber;
         int rangeValue=0;
         int rangeIndex=0;
         // Each rate draws a random value from zero up to that rate and the highest draw wins. A
@@ -484,9 +484,9 @@ public class Target : MonoBehaviour {
         {
             suotouM.SetSuoState();
         }
-        orgionPointNumber++;
+        enemyPointNumber++;
         // Spawn points are used in order and wrap to zero. With 3 points the indexes run 0,1,2,0.
-        orgionPointNumber = orgionPointNumber >= maxEnemyPointNumber ? 0 : orgionPointNumber;
+        enemyPointNumber = enemyPointNumber >= maxEnemyPointNumber ? 0 : enemyPointNumber;
         return 0;
     }
 

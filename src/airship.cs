@@ -45,11 +45,11 @@ public class airship : MonoBehaviour
 		// Start replaces any inspector list with the direct children, in hierarchy order. Each
 		// child marks where one death explosion appears.
 		this.DeathSpawnObjects = new Transform[base.transform.childCount];
-		int num = 0;
-		foreach (Transform transform in base.transform)
+		int index = 0;
+		foreach (Transform child in base.transform)
 		{
-			this.DeathSpawnObjects[num] = transform;
-			num++;
+			this.DeathSpawnObjects[index] = child;
+			index++;
 		}
 		this.m_CurrentHealth = this.MaxHealth;
 		this.temp_delay_time = this.delay_time;
@@ -138,10 +138,10 @@ public class airship : MonoBehaviour
 
 	protected virtual void RemoveBulletHoles()
 	{
-		vp_HitscanBullet[] componentsInChildren = base.GetComponentsInChildren<vp_HitscanBullet>(true);
-		for (int i = 0; i < componentsInChildren.Length; i++)
+		vp_HitscanBullet[] bullets = base.GetComponentsInChildren<vp_HitscanBullet>(true);
+		for (int i = 0; i < bullets.Length; i++)
 		{
-			vp_Utility.Destroy(componentsInChildren[i].gameObject);
+			vp_Utility.Destroy(bullets[i].gameObject);
 		}
 	}
 

@@ -92,8 +92,8 @@ public class enemyAI : MonoBehaviour
 	public float fly_ran = 5;               //飞行ping-pong参数
 	private float fly_ran_temp;             //存储参数值
 	public float fly_ran_min = 2;           //最小ping-pong值
-	public float fly_temp1;                 //飞行检测时间计数
-	public float fly_temp2;                 //飞行检测时间临时计数
+	public float fly_move_time;             //飞行检测时间计数
+	public float fly_attack_time;           //飞行检测时间临时计数
 	public int accelerate = 5;              //飞行与攻击速度倍率
 	
 	public bool first = false;              //是否其实状态
@@ -119,8 +119,8 @@ public class enemyAI : MonoBehaviour
 		// to fire.
 		navmeshagent.stoppingDistance = attackRange; //auto chasing distance
 
-		fly_temp1 = fly_time;
-		fly_temp2 = fly_time;
+		fly_move_time = fly_time;
+		fly_attack_time = fly_time;
 		// The start offset is clamped up to fly_ran_min, so any roll below it (including a
 		// negative one) becomes fly_ran_min. For example, with fly_ran 5 and min 2, a roll of -3
 		// gives 2.
@@ -198,9 +198,9 @@ public class enemyAI : MonoBehaviour
 					// Flying attack cycle: strafe around the target for fly_time seconds, then
 					// turn and fire for fly_time, then spend one frame choosing a new offset and
 					// resetting both timers.
-					if(fly_temp1 > 0)
+					if(fly_move_time > 0)
 					{
-						fly_temp1 -= Time.deltaTime;
+						fly_move_time -= Time.deltaTime;
 						navmeshagent.stoppingDistance = 0.5f;
 						navmeshagent.speed = aim_speed * accelerate;
 						// x and z each swing between 0 and fly_ran_temp around the target. The
@@ -213,9 +213,9 @@ public class enemyAI : MonoBehaviour
 					       animator.SetInteger("AIState", 1);             //移动状态
 						
 					}
-					else if(fly_temp2 > 0)
+					else if(fly_attack_time > 0)
 					{
-						fly_temp2 -= Time.deltaTime;
+						fly_attack_time -= Time.deltaTime;
 						Quaternion quat = Quaternion.LookRotation(target.position - this.transform.position, Vector3.up);
 						this.transform.rotation = Quaternion.Slerp (this.transform.rotation,quat, Time.deltaTime*2*accelerate);
 						//设置调整完方向才能攻击
@@ -252,8 +252,8 @@ public class enemyAI : MonoBehaviour
 				        if (animator && animator.GetInteger("AIState") != -1)
 					       animator.SetInteger("AIState", -1);            //观察状态
 						
-						fly_temp1 = fly_time;
-						fly_temp2 = fly_time;
+						fly_move_time = fly_time;
+						fly_attack_time = fly_time;
 					}
 				}
 				else

@@ -779,9 +779,9 @@ public class handle_button : MonoBehaviour
 			 //如果按下了攻击按键
 				if (gameObject.name=="changeFight")      //如果按下了攻击按键
 				{
-                    int Tid = GameObject.FindGameObjectWithTag("UI").transform.FindChild(
+                    int tuorialId = GameObject.FindGameObjectWithTag("UI").transform.FindChild(
                         "Camera").GetComponent<NewPlayerTuorial>().TuorialId;
-                    if(Tid == 0 || Tid == 6)
+                    if(tuorialId == 0 || tuorialId == 6)
                     {
                         GameObject.FindGameObjectWithTag("UI").transform.FindChild("Camera").GetComponent<NewPlayerTuorial>().CloseReward();
                         GameObject.FindGameObjectWithTag("UI").transform.FindChild("Camera").GetComponent<NewPlayerTuorial>().DoTuorial(-1, 1);

@@ -8,7 +8,7 @@ public class shop_play : MonoBehaviour {
     
     public string[] play_list;
 
-    private int temp_time;
+    private int play_index;
 
     private float temp_delay_time;
     public float delay_time = 1;
@@ -33,16 +33,16 @@ public class shop_play : MonoBehaviour {
         {
             temp_delay_time = delay_time;
             // After the last frame, frame 0 is shown and the index moves to 1.
-            if (temp_time < play_list.Length)
+            if (play_index < play_list.Length)
             {
-                gameObject.GetComponent<UISprite>().spriteName = play_list[temp_time];
-                temp_time++;
+                gameObject.GetComponent<UISprite>().spriteName = play_list[play_index];
+                play_index++;
             }
             else
             {
-                temp_time = 0;
-                gameObject.GetComponent<UISprite>().spriteName = play_list[temp_time];
-                temp_time++;
+                play_index = 0;
+                gameObject.GetComponent<UISprite>().spriteName = play_list[play_index];
+                play_index++;
             }
         }
 
