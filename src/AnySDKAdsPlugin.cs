@@ -44,7 +44,6 @@ public class AnySDKAdsPlugin : MonoBehaviour
 
         Dictionary<string, string> dictionary = AnySDKUtil.stringToDictionary(msg);
         int state = System.Convert.ToInt32(dictionary["code"]);
-        string result = dictionary["msg"];
 
 
         switch (state)

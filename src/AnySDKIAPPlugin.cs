@@ -111,7 +111,6 @@ public class AnySDKIAPPlugin : MonoBehaviour
         info.Add("Server_Id", "1");//服务器编号
         info.Add("Product_Count", "1");
         info.Add("Role_Id", "1");//角色ID
-        string s = AnySDKUser.getInstance().getUserID();
         info.Add("Role_Name", "1");//角色名
         info.Add("Role_Grade", "1");
         info.Add("Role_Balance", "1");

@@ -784,7 +784,7 @@ public class FPSDemoMain : MonoBehaviour {
 					m_Demo.WeaponHandler.CurrentWeapon.Wield(false);
 			}
 
-			vp_Timer.In((wieldMotion == true) ? 0.2f : 0.0f, delegate() {
+			vp_Timer.In(wieldMotion ? 0.2f : 0.0f, delegate() {
 				
 				m_Demo.WeaponHandler.SetWeapon(i);
 				if (m_Demo.WeaponHandler.CurrentWeapon != null && wieldMotion)

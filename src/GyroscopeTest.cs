@@ -82,7 +82,7 @@ public class GyroscopeTest : MonoBehaviour {
         {
             // The correction is multiplied on the right, so it acts in the device's own frame
             // before the attitude.
-            quatMap = new Quaternion(gyro.attitude.x, gyro.attitude.y, gyro.attitude.z, gyro.attitude.w);
+            quatMap = gyro.attitude;
             transform.localRotation = quatMap * quatMult;
         }
     }

@@ -50,7 +50,7 @@ public class LightningEmitter : MonoBehaviour {
         {
             // With 10 sections the interior points sit at 1/10 to 8/10 of the way, and point 9 is
             // the receiver itself.
-            Vector3 directionSegment = (lightningReceivers[i].transform.position - transform.position) / (float)sectionsPerBranch;
+            Vector3 directionSegment = (lightningReceivers[i].transform.position - transform.position) / sectionsPerBranch;
             // sectionsPerBranch must be at least 2 so that the first and last points are distinct.
             Vector3[] positionArray = new Vector3[sectionsPerBranch];
             //创建空点

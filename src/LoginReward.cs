@@ -82,8 +82,6 @@ public class LoginReward : MonoBehaviour {
 	/// day leaves it unchanged.
 	/// </summary>
 	private void CalculateTimeToAddCoins(DateTime d1 ,DateTime d2, int day1, int day2){
-		TimeSpan span = d2.Subtract(d1);
-		
 		int interval = (d2.Date - d1.Date).Days;
 		
 		if(interval == 1 && getBonus == 1){

@@ -78,17 +78,14 @@ public class NewPlayerTuorial : MonoBehaviour {
 		transform.root.GetComponent<UpdateNUI>().isTuorialMode = false;
 		GameObject.FindGameObjectWithTag("Demo").GetComponent<FPSDemoMain>().isNewPlayer = true;
 		TuorialReward.SetActive(true);
-		Texture2D tempTexture = null;
 		if(num == 0){
-			tempTexture = Resources.Load("Textures/Reward/reward_gun") as Texture2D;
-			TuorialReward.GetComponent<UITexture>().mainTexture = tempTexture;
+			TuorialReward.GetComponent<UITexture>().mainTexture = Resources.Load("Textures/Reward/reward_gun") as Texture2D;
 
 			transform.root.GetComponent<SaveLoad>().coin_number += 5000;
 			transform.root.GetComponent<SaveLoad>().diamond_number += 70;
 			PlayerPrefs.SetInt(GameData.TuorialGunComplete,1);
 		}else{
-			tempTexture = Resources.Load("Textures/Reward/reward_one") as Texture2D;
-			TuorialReward.GetComponent<UITexture>().mainTexture = tempTexture;
+			TuorialReward.GetComponent<UITexture>().mainTexture = Resources.Load("Textures/Reward/reward_one") as Texture2D;
 			transform.root.GetComponent<SaveLoad>().coin_number += 500;
 			PlayerPrefs.SetInt(GameData.TuorialBtnComplete,1);
 		}

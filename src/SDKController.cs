@@ -93,8 +93,7 @@ public class SDKController : MonoBehaviour
     }
     public int GetInitValue()
     {
-        int value = 0;
-        value = -1;
+        int value = -1;
         if ( Application.platform==RuntimePlatform.WindowsEditor||Application.platform==RuntimePlatform.OSXEditor )
         {
             value = 0;

@@ -448,7 +448,6 @@ public class Target : MonoBehaviour {
         {
             return 0;
         }
-        int r = enemyPointNumber;
         int rangeValue=0;
         int rangeIndex=0;
         // Each rate draws a random value from zero up to that rate and the highest draw wins. A
@@ -462,7 +461,7 @@ public class Target : MonoBehaviour {
                 rangeIndex = i;
             }
         }
-        Transform point = enemyPoints[r];
+        Transform point = enemyPoints[enemyPointNumber];
         GameObject g = spawnEnemy[rangeIndex];
         if( specialEnemy != null && specialCount > 0 )
         {

@@ -206,7 +206,7 @@ public class UpdateNUI : MonoBehaviour
 
         // The loading picture is reloaded every frame while the load panel is visible; e.g.
         // load_sence_number 3 loads "Textures/Mission/mission3_new".
-        if (current_sence == game_sence.load && load_sence_obj != null && load_sence_obj.activeSelf==true)
+        if (current_sence == game_sence.load && load_sence_obj != null && load_sence_obj.activeSelf)
         {
 		 string str = "mission" + load_sence_number+"_new";
 		 string path="Textures/Mission/" + str;

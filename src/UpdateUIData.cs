@@ -39,7 +39,7 @@ public class UpdateUIData : MonoBehaviour {
 	void Update () {
         bulletLable.text = FightVsInfo.GetInstance().bulletNum.ToString();
         // 35 must match the starting health in FightVsInfo, or the bar is not full at the start.
-        healthSprite.fillAmount = FightVsInfo.GetInstance().healthNumb / (float)35;
+        healthSprite.fillAmount = FightVsInfo.GetInstance().healthNumb / 35f;
         healthLable.text = FightVsInfo.GetInstance().healthNumb.ToString();
         // The cast truncates, so 29.7 seconds left shows as "29S".
         hideLabel.text = ((int)FightVsInfo.GetInstance().hideTime).ToString()+"S";

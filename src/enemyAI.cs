@@ -108,7 +108,7 @@ public class enemyAI : MonoBehaviour
 	{
 		navmeshagent = this.gameObject.GetComponent<NavMeshAgent>();
 		if (spawnEffect != null) {
-			GameObject effect = (GameObject)Instantiate(spawnEffect, transform.position, transform.rotation); //create our 'spawn effect'
+			Instantiate(spawnEffect, transform.position, transform.rotation); //create our 'spawn effect'
 		}
 
 		current_state = enemy_state.idle;
@@ -171,20 +171,19 @@ public class enemyAI : MonoBehaviour
                 {
 					Vector3 dest = target.position;                //目标点
 
-	                float distance = 0;
-	                distance = Vector3.Distance(dest, transform.position);
+	                float distance = Vector3.Distance(dest, transform.position);
 	                // The chase speed is scaled by how many whole attack ranges away the target
 	                // is. For example, 23.7 / 5 gives 23 / 5 = 4, so the speed is 4 × aim_speed.
 	                // Below 2 ranges the speed is unscaled. attackRange must be at least 1, since
 	                // a smaller value casts to 0 and the integer division throws.
 	                int tmp_distance = (int)distance;
 	                int tmp_attackRange = (int)attackRange;
-	                int tmp = (int)tmp_distance / tmp_attackRange;
+	                int tmp = tmp_distance / tmp_attackRange;
 	                float aim_speed2 = tmp > 1 ? aim_speed * tmp : aim_speed;
 					//速度靠近攻击范围自动加速
 					if(navmeshagent.enabled)
 					{
-						navmeshagent.stoppingDistance = (float)attackRange;
+						navmeshagent.stoppingDistance = attackRange;
 						navmeshagent.speed = aim_speed2;
 						navmeshagent.SetDestination(dest);             //导航到目标点
 					}
@@ -325,7 +324,7 @@ public class enemyAI : MonoBehaviour
 					// The int overload excludes the upper bound, so any child can be chosen.
 					// walk_path needs at least one child, or GetChild(0) throws.
 					int r=Random.Range(0,walk_path.childCount);
-					next_point = (Transform)walk_path.GetChild(r);
+					next_point = walk_path.GetChild(r);
 					look_arrive = true;
 				}
 				break;

@@ -467,7 +467,7 @@ public class handle_button : MonoBehaviour
 						target.GetComponent<handle_sence>().select_item_cost_diamond=System.Convert.ToInt32(gameObject.transform.FindChild("cost_diamond").GetComponent<UILabel>().text);
 						
 						target.GetComponent<handle_sence>().select_item_id=this_id;
-						target.GetComponent<handle_sence>().select_item_max_have=(max_have);
+						target.GetComponent<handle_sence>().select_item_max_have=max_have;
 						
 						// Only IDs 1001 to 1006 set gunTipsName. Any other item leaves the value
 						// from the previous selection.

@@ -101,7 +101,7 @@ public class pick : MonoBehaviour
         // 判断距离 如果大于50，不显示
         float tempDistance = Vector3.Distance(tipRoot.position, playerGo.transform.position);
         // The label is hidden beyond 50 units.
-        tipLabel.enabled = tempDistance > 50 ? false : true;
+        tipLabel.enabled = tempDistance <= 50;
         // 大于50一定时间销毁
         if (tempDistance > 50 && !IsInvoking("DestroyThis"))
         {

@@ -231,7 +231,7 @@ public class playerAIController : MonoBehaviour
 				if (enableRecInvincibleTime)
 				{
 					temp_hide_item_number -= Time.deltaTime;
-					hide_item_number = ((int)temp_hide_item_number);
+					hide_item_number = (int)temp_hide_item_number;
 				}
             }
             else
@@ -240,7 +240,7 @@ public class playerAIController : MonoBehaviour
 				// Resets the display to whole items left. E.g. 2 left after use: shows 30 falling
 				// to 20 during the effect, then 20.
 				hide_item_number = item_list[2].GetComponent<shop_item>().now_have * 10;
-				temp_hide_item_number = (float)hide_item_number;
+				temp_hide_item_number = hide_item_number;
                 Invincible_time = 10;
                 Invincible = false;
             }
@@ -383,13 +383,9 @@ public class playerAIController : MonoBehaviour
 			hitInfo = new RaycastHit();
 			Physics.Raycast(FPS_camera.transform.position, FPS_camera.transform.forward, out hitInfo);
 			GameObject temp_bullet = (GameObject)Instantiate(item, FPS_camera.transform.position, FPS_camera.transform.rotation);
-			Vector3 hit_target_pos = hitInfo.point;
-			
-			Vector3 temp_glan_postion= FPS_camera.transform.position;
-
 			// Adds 0.3 to the forward y so the grenade flies in an upward arc.
 			Vector3 temp_bullet_direction = new Vector3(FPS_camera.transform.forward.x, FPS_camera.transform.forward.y + 0.3f, FPS_camera.transform.forward.z);
-			temp_bullet.GetComponent<Rigidbody>().AddForceAtPosition(temp_bullet_direction * throw_force, temp_glan_postion);
+			temp_bullet.GetComponent<Rigidbody>().AddForceAtPosition(temp_bullet_direction * throw_force, FPS_camera.transform.position);
 
 			shoulei_item.GetComponent<shop_item>().now_have--;
 			play_voice(skill_voice);
@@ -411,7 +407,7 @@ public class playerAIController : MonoBehaviour
 
 			// The +10 counts the item now in use: 3 owned leaves 2, and the display starts at 30.
 			hide_item_number = item_list[2].GetComponent<shop_item>().now_have * 10 + 10;
-			temp_hide_item_number = (float)hide_item_number;
+			temp_hide_item_number = hide_item_number;
 			saveData();
         }
     }
@@ -477,7 +473,7 @@ public class playerAIController : MonoBehaviour
 			}
 
 			// Death is delayed by one second; Die then stops time.
-			vp_Timer.In(1f, (Die));
+			vp_Timer.In(1f, Die);
 			return;
 		}
 	}
@@ -547,7 +543,7 @@ public class playerAIController : MonoBehaviour
         // after a random delay instead, before anything is consumed.
         if ( Physics.CheckSphere(m_StartPosition, RespawnCheckRadius, 1342177280))
 		{
-			vp_Timer.In(UnityEngine.Random.Range(MinRespawnTime, MaxRespawnTime), (Respawn));
+			vp_Timer.In(UnityEngine.Random.Range(MinRespawnTime, MaxRespawnTime), Respawn);
 			return;
 		}
 

@@ -52,7 +52,7 @@ public class tower : MonoBehaviour
 	{
 		if(spawnEffect != null)
 		{
-			var obj = (GameObject)Instantiate(spawnEffect, transform.position, transform.rotation);
+			Instantiate(spawnEffect, transform.position, transform.rotation);
 		}
 		current_state = enemy_state.idle;
 		m_CurrentHealth = MaxHealth;
