@@ -121,8 +121,8 @@ public class UpdateNUI : MonoBehaviour
 
 	void Start () 
 	{
-		// A negative sleep timeout keeps the screen awake for the whole game.
-		Screen.sleepTimeout = -1;
+		// The screen stays awake for the whole game.
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		GameObject ui = GameObject.FindGameObjectWithTag("UI");
         // Only the object tagged "UI" survives; any other copy destroys itself and stops, so one
         // controller persists across scene loads and stays Instance.
