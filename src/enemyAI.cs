@@ -178,8 +178,8 @@ public class enemyAI : MonoBehaviour
 	                // a smaller value casts to 0 and the integer division throws.
 	                int tmp_distance = (int)distance;
 	                int tmp_attackRange = (int)attackRange;
-	                int tmp = tmp_distance / tmp_attackRange;
-	                float aim_speed2 = tmp > 1 ? aim_speed * tmp : aim_speed;
+	                int range_count = tmp_distance / tmp_attackRange;
+	                float aim_speed2 = range_count > 1 ? aim_speed * range_count : aim_speed;
 					//速度靠近攻击范围自动加速
 					if(navmeshagent.enabled)
 					{

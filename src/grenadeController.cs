@@ -22,7 +22,7 @@ public class grenadeController : MonoBehaviour
 		// runs.
 		if (liveTime < 0)
 		{
-			spwaner_effect();
+			spawn_effect();
 			Destroy(gameObject); //render destory
 			liveTime = 0;
 		}
@@ -33,7 +33,7 @@ public class grenadeController : MonoBehaviour
 	}
 
 	//爆炸
-    void spwaner_effect()
+    void spawn_effect()
 	{
 		// 粒子效果
 		if(explodEffect!=null)
