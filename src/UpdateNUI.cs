@@ -411,7 +411,7 @@ public class UpdateNUI : MonoBehaviour
 		}
     }
 
-	public void end_moive()
+	public void end_movie()
 	{
 		// The end picture is shown only after load number 5.
 		if(load_sence_number == 5)

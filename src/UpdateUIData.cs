@@ -7,9 +7,9 @@ public class UpdateUIData : MonoBehaviour {
     public DemageShow demageShow;
     public UITexture halfHealth;
     public Texture[] glassTextures;
-    private UILabel bulletLable;
+    private UILabel bulletLabel;
     private UISprite healthSprite;
-    private UILabel healthLable;
+    private UILabel healthLabel;
     private UISprite hideSprite;
     private UILabel hideLabel;
     private static UpdateUIData _instance;
@@ -26,9 +26,9 @@ public class UpdateUIData : MonoBehaviour {
     }
 	// Use this for initialization
 	void Start () {
-        bulletLable = bulletGo.GetComponentInChildren<UILabel>();
+        bulletLabel = bulletGo.GetComponentInChildren<UILabel>();
         healthSprite = HealthGo.GetComponentInChildren<UISprite>();
-        healthLable = HealthGo.GetComponentInChildren<UILabel>();
+        healthLabel = HealthGo.GetComponentInChildren<UILabel>();
         hideSprite = hideGo.GetComponentInChildren<UISprite>();
         hideLabel = hideGo.GetComponentInChildren<UILabel>();
         ChangeHideImage(false);
@@ -37,10 +37,10 @@ public class UpdateUIData : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-        bulletLable.text = FightVsInfo.GetInstance().bulletNum.ToString();
+        bulletLabel.text = FightVsInfo.GetInstance().bulletNum.ToString();
         // 35 must match the starting health in FightVsInfo, or the bar is not full at the start.
         healthSprite.fillAmount = FightVsInfo.GetInstance().healthNumb / 35f;
-        healthLable.text = FightVsInfo.GetInstance().healthNumb.ToString();
+        healthLabel.text = FightVsInfo.GetInstance().healthNumb.ToString();
         // The cast truncates, so 29.7 seconds left shows as "29S".
         hideLabel.text = ((int)FightVsInfo.GetInstance().hideTime).ToString()+"S";
         // Cloak time drains only while cloaked. At zero it is clamped, the cloak ends, its icon

@@ -325,7 +325,7 @@ public class handle_button : MonoBehaviour
 	                    else
 	                    {
 	                       demo.GetComponent<FPSDemoMain>().current_sence=game_sence.main;
-	                       transform.root.GetComponent<UpdateNUI>().end_moive();
+	                       transform.root.GetComponent<UpdateNUI>().end_movie();
 	                     }
 	                      
 	                    break;

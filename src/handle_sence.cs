@@ -72,9 +72,9 @@ public class handle_sence : MonoBehaviour
 
 		}
 
-		load_date();	
+		load_data();	
 	}
-	public void load_date(){
+	public void load_data(){
 		// have_level_list takes SaveLoad's array reference rather than a copy, so both scripts see
 		// the same entries.
 		transform.root.GetComponent<UpdateNUI>().currentGameId=GameData.CurrentGameId;
